@@ -1,5 +1,4 @@
 using EzTechInterop;
-using CompanyTecHelper;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -207,17 +206,17 @@ namespace IxneVan
                                     {
                                         // Clearing IpCBC sends the controller library down its
                                         // serial path, while the address and port go to
-                                        // PumpService instead. From then on PumpService.PumpIp
+                                        // PumpService instead. From then on PumpService.deviceAddress
                                         // being non-null selects the IP branch in SendPrices and
                                         // UnlockNozzles.
                                         CompanyTec.IpCBC = null; //Deixa a library funcionar via porta serial
-                                        PumpService.PumpIp = atual[2];
+                                        PumpService.deviceAddress = atual[2];
                                         short Porta;
                                         // TryParse leaves Porta at 0 when the field is empty or
                                         // invalid, so the pump service gets port 0 rather than the
                                         // 2001 default used above.
                                         short.TryParse(atual[3], out Porta);    
-                                        PumpService.PumpPort = (short)Porta;
+                                        PumpService.devicePort = (short)Porta;
                                     }
                                 }
                             }
@@ -331,7 +330,7 @@ namespace IxneVan
         }
         internal static void CheckCompanyConnection()
         {
-            bool responseStatus = CompanyTec.SendIdentifierQuery();
+            bool responseStatus = CompanyTec.LimpaMemoriaIdentificador();
             if(responseStatus)
             {
                 MessageBox.Show(Dados.getGlobalization().MESSAGE_ATUALIZADO_STATUS);
@@ -1139,7 +1138,7 @@ namespace IxneVan
                         if ((Convert.ToInt32(produto.codigo_produto)) > 0)
                         if (produto.codigo_produto.Equals(bico.codigo_produto) && produto.nivel_preco.Equals(bico.nivel_preco))
                         {
-                            if (PumpService.PumpIp != null)
+                            if (PumpService.deviceAddress != null)
                             {
                                 erro.Append(PumpService.PresetHose(produto.preco, bico));
                                 // The IP path sends a preset per matching nozzle and skips the
@@ -1206,7 +1205,7 @@ namespace IxneVan
             StringBuilder response = new StringBuilder();
             foreach (Bico bico in bicos)
             {
-                if (PumpService.PumpIp != null)
+                if (PumpService.deviceAddress != null)
                 {
                     response.Append(PumpService.GetHoseState(bico.hoseId, true));
                 }

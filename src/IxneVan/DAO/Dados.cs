@@ -11,6 +11,13 @@ namespace IxneVan.DAO
 {
     public class Dados
     {
+        private static readonly Globalization globalization = new Globalization();
+
+        public static Globalization getGlobalization()
+        {
+            return globalization;
+        }
+
         //Configurações da aplicação
         public static void Configuracao_Automacao()
         {
@@ -59,7 +66,7 @@ namespace IxneVan.DAO
                 {
                     while (dr.Read())
                     {
-                        PumpService.PumpIp = dr[Resources2.PumpMessages.GZ()].ToString();
+                        PumpService.deviceAddress = dr[Resources2.PumpMessages.GZ()].ToString();
                     }
                 }
 

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace IxneVan
+{
+    // PLACEHOLDER: replaced by its issue
+    public class ConsoleComandosEzetech : Form
+    {
+
+    }
+}

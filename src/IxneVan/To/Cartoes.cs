@@ -1,0 +1,7 @@
+namespace IxneVan.To
+{
+    public class Cartoes
+    {
+        public string cartoes { get; set; }
+    }
+}
