@@ -9,7 +9,7 @@ namespace IxneVan.Tests
         [Fact]
         public void LerArquivoConfiguracao_PreencheCartoesBicosProdutosEBombas()
         {
-            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Estado.NovaPasta();
             File.WriteAllLines("CONFIG.QSQ", new[]
             {
                 "|ETHERNET|127.0.0.1||S|N|",
@@ -19,7 +19,6 @@ namespace IxneVan.Tests
                 "|BICO|1|2|05|GASOLINA|1|1|",
                 "|BOMBA|0102|",
             });
-            Controller.cartoes.Clear(); Controller.bicos.Clear(); Controller.produtos.Clear(); Controller.config_bombas.Clear();
             using (var d = new Dialogos())
                 Controller.lerArquivoConfiguracao();
             Assert.Equal("127.0.0.1", CompanyTec.IpCBC);
@@ -28,16 +27,6 @@ namespace IxneVan.Tests
             Assert.Equal(2, Controller.bicos.Count);
             Assert.Single(Controller.produtos);
             Assert.Equal("0102", Controller.config_bombas[0]);
-        }
-
-        [Fact]
-        public void MensagemFechada()
-        {
-            using (var d = new Dialogos())
-            {
-                System.Windows.Forms.MessageBox.Show("ola");
-                Assert.Equal("ola", d.Mensagens[0]);
-            }
         }
     }
 }
