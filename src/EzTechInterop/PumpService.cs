@@ -405,7 +405,7 @@ namespace EzTechInterop
                             Resources2.PumpMessages.BATALHA_ERROR_GET_PUMPSTATUS4() + fuelLevelName +
                             Resources2.PumpMessages.BATALHA_ERROR_GET_PUMPSTATUS5() + pumpId.ToString() +
                             Resources2.PumpMessages.BATALHA_PUMPSTATUS_NAME() +
-                            ((IxneVan.Eztech.EzTech.TPumpState)pumpId).ToString();
+                            ((IxneVan.Eztech.EzTech.TPumpState)pumpStatus).ToString();
                     }
                     else return Resources2.PumpMessages.BATALHA_ERROR_GET_PUMPSTATUS6() + result.ToString();
 

@@ -109,8 +109,10 @@ namespace IxneVan.Tests
             EzTech.Api.SetHoseDetails(21, 2, 2, 2, 2, 6.19, 6.29, 0, 0, 1, 0, 0, 0);
 
             Assert.EndsWith(PumpMessages.PUMP_INFO_STATUS() + "0", PumpService.GetHoseState(21, false));
+            Assert.EndsWith(PumpMessages.BATALHA_PUMPSTATUS_NAME() + EzTech.TPumpState.Livre, PumpService.ReadHoseStatus(21));
             Assert.EndsWith(PumpMessages.PUMP_INFO_STATUS() + "0" + PumpMessages.PUMP_INFO_AUTHORIZED(), PumpService.GetHoseState(21, true));
             Assert.EndsWith(PumpMessages.PUMP_INFO_STATUS() + "1", PumpService.GetHoseState(21, false));
+            Assert.EndsWith(PumpMessages.BATALHA_PUMPSTATUS_NAME() + EzTech.TPumpState.Autorizada, PumpService.ReadHoseStatus(21));
         }
 
         [Fact]
