@@ -19,7 +19,7 @@ namespace IxneVan
         public static List<Produto> produtos = new List<Produto>();
         public static Label labelLog;
         public static TextBox logTextBox = null;
-        private static String ARQ_CONFIGURACAO = "CONFIG.QSQ";
+        internal static String ARQ_CONFIGURACAO = "CONFIG.QSQ";
         public static List<string> config_bombas = new List<string>();
         public static List<ItemPrecoSistema> precoNivelItens;
         
