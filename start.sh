@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts IxneVan against the CompanyTec controller stand-in (stubs/CbcController) on 127.0.0.1:2001.
-# Builds when needed. The working folder run/ gets config/CONFIG.QSQ and config/SENHA.QSQ only when
+# Builds what changed. The working folder run/ gets config/CONFIG.QSQ and config/SENHA.QSQ only when
 # they are missing there, so edits made with F8 are kept. A |COM|n| line in run/CONFIG.QSQ links
 # the pseudo-terminal run/COMn to the stand-in with socat (serial variant). Needs a display
 # (xvfb-run -a bash start.sh works too); the stand-in stops when the window closes.
@@ -9,13 +9,8 @@ cd "$(dirname "$0")"
 exe=src/IxneVan/bin/Debug/net48/IxneVan.exe
 cbc=stubs/CbcController/bin/Debug/net48/CbcController.exe
 
-# True when the built file is missing or older than a source under the given folders.
-desatualizado() {
-    [ ! -f "$1" ] || [ -n "$(find "${@:2}" \( -path '*/bin' -o -path '*/obj' \) -prune -o \
-        \( -name '*.cs' -o -name '*.csproj' \) -newer "$1" -print | head -n 1)" ]
-}
-if desatualizado "$exe" src stubs; then dotnet build src/IxneVan/IxneVan.csproj || exit 1; fi
-if desatualizado "$cbc" stubs/CbcController; then dotnet build stubs/CbcController/CbcController.csproj || exit 1; fi
+dotnet build -nologo -v q src/IxneVan/IxneVan.csproj || exit 1
+dotnet build -nologo -v q stubs/CbcController/CbcController.csproj || exit 1
 
 mkdir -p run
 for f in CONFIG.QSQ SENHA.QSQ; do
