@@ -50,5 +50,19 @@ namespace IxneVan.Tests
             Assert.Equal("127.0.0.1", PumpService.deviceAddress);
             Assert.Equal(5124, PumpService.devicePort);
         }
+
+        [Fact]
+        public void Inicio_SemArquivoDeSenha_AbreOCadastroInicial()
+        {
+            Estado.NovaPasta();
+            using (var d = new Dialogos())
+            using (var form = new Form1())
+            {
+                form.Show();
+                Assert.IsType<FormSenha>(d.Abertos.First());
+                Assert.DoesNotContain(Constantes.SenhaCadastrada, d.Mensagens);
+                form.Close();
+            }
+        }
     }
 }
