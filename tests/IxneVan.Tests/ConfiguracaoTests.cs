@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using EzTechInterop;
 using Xunit;
 
@@ -55,13 +57,24 @@ namespace IxneVan.Tests
         public void Inicio_SemArquivoDeSenha_AbreOCadastroInicial()
         {
             Estado.NovaPasta();
-            using (var d = new Dialogos())
-            using (var form = new Form1())
+            // A carga do cadastro lê as configurações ocultas e falha (strings ocultas); a exceção
+            // fica com o teste, sem o diálogo de erro do WinForms.
+            ThreadExceptionEventHandler erro = (s, e) => { };
+            Application.ThreadException += erro;
+            try
             {
-                form.Show();
-                Assert.IsType<FormSenha>(d.Abertos.First());
-                Assert.DoesNotContain(Constantes.SenhaCadastrada, d.Mensagens);
-                form.Close();
+                using (var d = new Dialogos())
+                using (var form = new Form1())
+                {
+                    form.Show();
+                    Assert.IsType<FormSenha>(d.Abertos.First());
+                    Assert.DoesNotContain(Constantes.SenhaCadastrada, d.Mensagens);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= erro;
             }
         }
     }

@@ -24,23 +24,6 @@ namespace IxneVan.Tests
 
         private static Control Controle(Form form, string nome) => form.Controls.Find(nome, true).Single();
 
-        // Dialogos já vê um form durante a carga (o de preços mostra mensagens no Load) e, no Mono,
-        // não fecha o que se abre dentro do seu próprio Tick; por isso o teste age no form por outro
-        // timer, quando nada está por cima, e então o fecha.
-        private static bool QuandoNoTopo(Form form, Action acao)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                if (Application.OpenForms[Application.OpenForms.Count - 1] != form) return;
-                timer.Dispose();
-                acao();
-                if (form.Visible) form.Close();
-            };
-            timer.Start();
-            return true;
-        }
-
         [Theory]
         [InlineData(Precos, "12345678\r\n", "12345678", typeof(FormAlterarPrecoSist))]
         [InlineData(Certificado, "12345678\r\n", "12345678", typeof(FormCertificado))]
@@ -51,13 +34,13 @@ namespace IxneVan.Tests
             Estado.NovaPasta();
             File.WriteAllText(Constantes.pathFileSenha, arquivo);
             bool ficouAberta = false;
-            using (var d = new Dialogos(form => QuandoNoTopo(form, () =>
+            using (var d = new Dialogos(form =>
             {
                 if (!(form is Senha)) return;
                 Controle(form, "textBox1").Text = digitada;
                 ((Button)Controle(form, "button1")).PerformClick();
                 ficouAberta = form.Visible;
-            })))
+            }))
             {
                 Form1Chama(menu, EventArgs.Empty);
                 Assert.IsType<Senha>(d.Abertos[0]);
@@ -90,13 +73,13 @@ namespace IxneVan.Tests
             Controller.produtos.Add(gasolina);
             Controller.produtos.Add(diesel);
             int carregados = -1;
-            using (var d = new Dialogos(form => QuandoNoTopo(form, () =>
+            using (var d = new Dialogos(form =>
             {
                 // A carga não lê o banco (strings ocultas): mostra o erro e a lista vem vazia.
                 carregados = Controller.precoNivelItens.Count;
                 Controller.precoNivelItens.Add(new ItemPrecoSistema { codigo_produto = "1", produto = "GASOLINA", preco = 5.49m });
                 ((Button)Controle(form, "button1")).PerformClick();
-            })))
+            }))
             {
                 Form1Chama(Precos, EventArgs.Empty);
                 Assert.IsType<FormAlterarPrecoSist>(d.Abertos.Single());
@@ -113,12 +96,12 @@ namespace IxneVan.Tests
             Estado.NovaPasta();
             File.WriteAllLines("CONFIG.QSQ", new[] { "|ETHERNET|127.0.0.1|2001|" });
             string mostrado = null;
-            using (var d = new Dialogos(form => QuandoNoTopo(form, () =>
+            using (var d = new Dialogos(form =>
             {
                 mostrado = Controle(form, "textBox1").Text;
                 Controle(form, "textBox1").Text = "|ETHERNET|127.0.0.1|2005|\r\n|CARTAO|1234567890123456|";
                 ((Button)Controle(form, "button1")).PerformClick();
-            })))
+            }))
                 Form1Chama("Form1_KeyDown", new KeyEventArgs(Keys.F8));
             Assert.StartsWith("|ETHERNET|127.0.0.1|2001|", mostrado);
             Assert.Equal(new[] { "|ETHERNET|127.0.0.1|2005|", "|CARTAO|1234567890123456|" }, File.ReadAllLines("CONFIG.QSQ"));

@@ -11,8 +11,9 @@ namespace IxneVan.Tests
 {
     /// <summary>
     /// Fecha, a partir de um timer do WinForms, as caixas de mensagem e os diálogos que um job abre,
-    /// e guarda os textos das mensagens. aoAbrir recebe cada diálogo que não é caixa de mensagem;
-    /// se devolver true, o diálogo fica aberto para o próprio teste.
+    /// e guarda os textos das mensagens. Só age no form do topo, depois da sua carga. aoAbrir recebe
+    /// cada diálogo que não é caixa de mensagem, fora do Tick (o Mono não dispara de novo um Tick que
+    /// ainda corre, e aoAbrir pode abrir outros diálogos); o diálogo é fechado depois, se ainda aberto.
     /// </summary>
     internal sealed class Dialogos : IDisposable
     {
@@ -20,9 +21,9 @@ namespace IxneVan.Tests
         public readonly List<Form> Abertos = new List<Form>();
         private readonly Timer timer = new Timer { Interval = 50 };
         private readonly HashSet<Form> vistos;
-        private readonly Func<Form, bool> aoAbrir;
+        private readonly Action<Form> aoAbrir;
 
-        public Dialogos(Func<Form, bool> aoAbrir = null)
+        public Dialogos(Action<Form> aoAbrir = null)
         {
             this.aoAbrir = aoAbrir;
             vistos = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -32,20 +33,22 @@ namespace IxneVan.Tests
 
         private void Verifica()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            if (Application.OpenForms.Count == 0) return;
+            Form form = Application.OpenForms[Application.OpenForms.Count - 1];
+            if (!form.Modal || !vistos.Add(form)) return;
+            FieldInfo texto = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (texto != null)
             {
-                if (!form.Modal || !vistos.Add(form)) continue;
-                FieldInfo texto = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                if (texto != null)
-                {
-                    Mensagens.Add((string)texto.GetValue(form));
-                    form.Close();
-                    continue;
-                }
-                Abertos.Add(form);
-                if (aoAbrir == null || !aoAbrir(form))
-                    form.Close();
+                Mensagens.Add((string)texto.GetValue(form));
+                form.Close();
+                return;
             }
+            Abertos.Add(form);
+            form.BeginInvoke(new Action(() =>
+            {
+                aoAbrir?.Invoke(form);
+                if (form.Visible) form.Close();
+            }));
         }
 
         public void Dispose()
