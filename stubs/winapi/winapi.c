@@ -8,8 +8,8 @@
  *
  * Profile files: "[section]" lines and "key=value" lines; section and key names match without regard to case,
  * blanks around names and values are ignored. Strings come as UTF-8 (Mono's Ansi marshalling on Linux).
- * Paths: a drive prefix ("C:") is dropped and every '\' becomes '/', so "C:\BranolixFrentTec\BranolixFrentTec.ini"
- * is /BranolixFrentTec/BranolixFrentTec.ini; any other path is used as given. Like Windows, writing creates the
+ * Paths: a drive prefix ("C:") is dropped and every '\' becomes '/', so "C:\Pasta\Arquivo.ini"
+ * is /Pasta/Arquivo.ini; any other path is used as given. Like Windows, writing creates the
  * file but not its folder.
  * There are no windows here: FindWindow finds none (returns 0) and SendMessage returns 0.
  */

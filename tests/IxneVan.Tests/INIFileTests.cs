@@ -9,7 +9,7 @@ namespace IxneVan.Tests
         [Fact]
         public void WriteValue_GravaESubstituiAChave()
         {
-            string ini = Path.Combine(Estado.NovaPasta(), "BranolixFrentTec.ini");
+            string ini = Path.Combine(Estado.NovaPasta(), "Arquivo.ini");
             INIFile.WriteValue("BRANOLIX", "IP", "127.0.0.1", ini);
             INIFile.WriteValue("BRANOLIX", "PORT", "2001", ini);
             Assert.Equal("127.0.0.1", INIFile.ReadValue("BRANOLIX", "IP", ini));
@@ -27,7 +27,7 @@ namespace IxneVan.Tests
         [InlineData("[BRANOLIX]\nPORT=2001", "BRANOLIX", "IP")]
         public void ReadValue_SemAChave_DevolveOPadrao(string conteudo, string secao, string chave)
         {
-            string ini = Path.Combine(Estado.NovaPasta(), "BranolixFrentTec.ini");
+            string ini = Path.Combine(Estado.NovaPasta(), "Arquivo.ini");
             if (conteudo != null) File.WriteAllText(ini, conteudo);
             Assert.Equal(Resources2.PumpMessages.a(), INIFile.ReadValue(secao, chave, ini));
         }
