@@ -112,6 +112,7 @@ namespace IxneVan
 
             dataGridViewProdutos.Columns[2].HeaderText = Dados.getGlobalization().NIVEL_PRECO;
             dataGridViewProdutos.Columns[2].Width = 50;
+            dataGridViewProdutos.Columns[2].ReadOnly = false;
             
             dataGridViewProdutos.Columns[3].HeaderText = Dados.getGlobalization().CODIGO_PRODUTO;
             dataGridViewProdutos.Columns[3].Width = 30;

@@ -70,7 +70,7 @@ namespace IxneVan
             this.dgPai.Name = "dgPai";
             this.dgPai.Size = new System.Drawing.Size(523, 331);
             this.dgPai.TabIndex = 1;
-            this.dgPai.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgPai_CellDoubleClick);
+            this.dgPai.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgPai_CellDoubleClick);
             this.dgPai.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgPai_CellFormatting);
             // 
             // cbPortaIp

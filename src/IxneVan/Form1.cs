@@ -258,7 +258,7 @@ namespace IxneVan
         {
             // The event also fires for other state changes, so only a change of the Selected state
             // highlights the product's nozzles.
-            if (e.StateChanged == DataGridViewElementStates.Selected)
+            if ((e.StateChanged & DataGridViewElementStates.Selected) != 0)
                 Controller.HighlightProductNozzles(e.Row.Index, dgPai);
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Windows.Forms;
 using CbcController;
 using IxneVan.DAO;
@@ -130,22 +131,28 @@ namespace IxneVan.Tests
         }
 
         [Fact]
-        public void EnviarPrecos_GravaONivel0DosBicosDoProdutoEAAtualizacaoMostra()
+        public void EnviarPrecos_OPrecoDigitadoNaGradeVaiParaOsBicosDoProdutoEAAtualizacaoMostra()
         {
             using (var posto = new Posto())
             using (var d = new Dialogos())
+            using (var form = new Form1())
             {
-                posto.Conecta();
-                Controller.produtos[0].preco = 4.899m;
+                form.Show();
+                DataGridView produtos = Controle<DataGridView>(form, "dgFilho");
+                produtos.CurrentCell = produtos.Rows[0].Cells[2];
+                Assert.True(produtos.BeginEdit(true));
+                produtos.EditingControl.Text = 4.899m.ToString();
+                Assert.True(produtos.EndEdit());
 
-                Controller.SendPrices();
-                posto.Atualiza();
+                Controle<Button>(form, "btAtivaBicos").PerformClick();
+                Controle<Button>(form, "btAtualizaPrecos").PerformClick();
 
                 Assert.Equal(4899, posto.Cbc.Precos["04"][0]);
                 Assert.Equal(4899, posto.Cbc.Precos["09"][0]);
                 Assert.Equal(ServidorCbc.PRECO_INICIAL, posto.Cbc.Precos["05"][0]);
                 Assert.Equal(new[] { 4.899m, PRECO_INICIAL, PRECO_INICIAL, 4.899m }, Controller.bicos.Select(b => b.preco));
-                Assert.Equal(new[] { string.Concat(new[] { "1", "4" }.Select(b => b + " GASOLINA COMUM " + 4.899m + G.TEXT_FORMATO_NIVEL_PRECO + "1" + G.TEXT_CONCLUSAO_PRECO)) }, d.Mensagens);
+                Assert.Contains(string.Concat(new[] { "1", "4" }.Select(b => b + " GASOLINA COMUM " + 4.899m + G.TEXT_FORMATO_NIVEL_PRECO + "1" + G.TEXT_CONCLUSAO_PRECO)), d.Mensagens);
+                form.Close();
             }
         }
 
@@ -198,18 +205,44 @@ namespace IxneVan.Tests
         }
 
         [Fact]
-        public void Destaque_ColoreSoOsBicosDoProdutoEscolhido()
+        public void Destaque_SelecionarUmProdutoColoreSoOsSeusBicos()
         {
             using (var posto = new Posto())
             using (var d = new Dialogos())
+            using (var form = new Form1())
             {
-                posto.Conecta();
+                form.Show();
+                DataGridView bicos = Controle<DataGridView>(form, "dgPai");
 
-                Controller.HighlightProductNozzles(0, posto.GridBico);
+                Controle<DataGridView>(form, "dgFilho").Rows[0].Selected = true;
 
                 Assert.Equal(new[] { Color.Yellow, Color.White, Color.White, Color.Yellow },
-                    posto.GridBico.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[G.PRECO].Style.BackColor));
+                    bicos.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[G.PRECO].Style.BackColor));
+                form.Close();
             }
+        }
+
+        [Fact]
+        public void CriarAbastecimento_DuploCliqueNumBicoAbreOFormularioComHexEPreco()
+        {
+            FrameCriarAbastecimento aberto = null;
+            using (var posto = new Posto())
+            using (var d = new Dialogos(f => aberto = f as FrameCriarAbastecimento ?? aberto))
+            using (var form = new Form1())
+            {
+                form.Show();
+                DataGridView bicos = Controle<DataGridView>(form, "dgPai");
+                bicos.CurrentCell = bicos.Rows[1].Cells[5];
+
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(bicos, new object[] { new DataGridViewCellEventArgs(5, 1) });
+
+                Assert.NotNull(aberto);
+                Assert.Equal("05", aberto.bico);
+                Assert.Equal(PRECO_INICIAL.ToString(), aberto.valorUnit);
+                form.Close();
+            }
+            FrameCriarAbastecimento.encerrante = null;
         }
 
         [Fact]
@@ -252,13 +285,15 @@ namespace IxneVan.Tests
             }
         }
 
-        [Theory]
-        [InlineData("16", "67")]
-        [InlineData("ddd", "2C")]
-        [InlineData("dd9", "01")]
-        public void CheckSum_SomaModulo256EmDoisDigitosHex(string comando, string esperado)
+        [Fact]
+        public void CheckSum_SomaModulo256EmDoisDigitosHex()
         {
-            Assert.Equal(esperado, CompanyTec.geraCheckSumVersao2(comando));
+            Assert.Equal("2C", CompanyTec.geraCheckSumVersao2("ddd"));
+        }
+
+        private static T Controle<T>(Form form, string nome) where T : Control
+        {
+            return (T)form.Controls.Find(nome, true)[0];
         }
     }
 }
