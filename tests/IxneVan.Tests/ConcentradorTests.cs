@@ -9,7 +9,7 @@ namespace IxneVan.Tests
 {
     /// <summary>
     /// ConcentradorAdaptive sobre a tabela public.stts (db/stts.sql) de um PostgreSQL de teste, cuja
-    /// cadeia de conexão vem em IXNEVAN_TEST_PG (.ci/run a define). A conexão aberta pelo teste é
+    /// cadeia de conexão vem em IXNEVAN_TEST_PG (tests/run.sh a define). A conexão aberta pelo teste é
     /// posta no campo privado de ConexaoBranolixSql e retirada no fim.
     /// </summary>
     public class ConcentradorTests : IDisposable
@@ -23,7 +23,7 @@ namespace IxneVan.Tests
             Estado.NovaPasta();
             string cadeia = Environment.GetEnvironmentVariable("IXNEVAN_TEST_PG");
             Assert.False(string.IsNullOrEmpty(cadeia),
-                "IXNEVAN_TEST_PG não definida: estes testes precisam de um PostgreSQL com db/stts.sql (.ci/run o inicia).");
+                "IXNEVAN_TEST_PG não definida: estes testes precisam de um PostgreSQL com db/stts.sql (tests/run.sh o inicia).");
             conexao = new NpgsqlConnection(cadeia);
             conexao.Open();
             Executar("DELETE FROM public.stts;");
