@@ -151,7 +151,7 @@ namespace IxneVan.Tests
                 Assert.Equal(4899, posto.Cbc.Precos["09"][0]);
                 Assert.Equal(ServidorCbc.PRECO_INICIAL, posto.Cbc.Precos["05"][0]);
                 Assert.Equal(new[] { 4.899m, PRECO_INICIAL, PRECO_INICIAL, 4.899m }, Controller.bicos.Select(b => b.preco));
-                Assert.Contains(string.Concat(new[] { "1", "4" }.Select(b => b + " GASOLINA COMUM " + 4.899m + G.TEXT_FORMATO_NIVEL_PRECO + "1" + G.TEXT_CONCLUSAO_PRECO)), d.Mensagens);
+                Assert.Equal(new[] { Constantes.SenhaCadastrada, string.Concat(new[] { "1", "4" }.Select(b => b + " GASOLINA COMUM " + 4.899m + G.TEXT_FORMATO_NIVEL_PRECO + "1" + G.TEXT_CONCLUSAO_PRECO)) }, d.Mensagens);
                 form.Close();
             }
         }
@@ -242,7 +242,6 @@ namespace IxneVan.Tests
                 Assert.Equal(PRECO_INICIAL.ToString(), aberto.valorUnit);
                 form.Close();
             }
-            FrameCriarAbastecimento.encerrante = null;
         }
 
         [Fact]
