@@ -56,11 +56,11 @@ namespace EzTechInterop
                     MessageBox.Show(Resources2.PumpMessages.GENERAL_ERR0R_INIT_DRIVE_DYNAMIC());
                     return driverOpen;
                 }
-                // driverOpen is set before LoadHoseConfiguration runs. If loading throws, the flag
-                // stays true, and later calls skip the load unless a -14 result clears the flag.
-                driverOpen = true;
-
+                // driverOpen is set once LoadHoseConfiguration has run. If loading throws, the flag
+                // stays false, and the next call opens the driver and loads again.
                 LoadHoseConfiguration();
+
+                driverOpen = true;
             }
             return driverOpen;
         }
@@ -535,6 +535,7 @@ namespace EzTechInterop
 			// The list is replaced on every call, so it only ever holds serials from the latest
 			// load, even when the load fails part way.
 			controllerSerials = new List<String>();
+			string tags = null;
 			try
 			{
                 #region 'busca a qtd total de hose instalados'
@@ -598,7 +599,7 @@ namespace EzTechInterop
 					retorno += Resources2.PumpMessages.TAG_INFO_AUTOBLOCK() + autoBlock.ToString();
 					retorno += Resources2.PumpMessages.TAG_INFO_PUMPID() + pumpId.ToString();
 
-					return retorno;
+					tags += retorno;
 						
 				}
                 #endregion
@@ -608,7 +609,7 @@ namespace EzTechInterop
 			{
 				return Resources2.PumpMessages.BATALHA_ERROR_LOCK_HOSE() + ex.Message;
 			}
-            return Resources2.PumpMessages.BATALHA_ERROR_NOT_FIND_ANY_HOSE();
+            return tags ?? Resources2.PumpMessages.BATALHA_ERROR_NOT_FIND_ANY_HOSE();
         }
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace IxneVan
 
         /// <summary>
         /// Tries TCP first when IpCBC is set, then the serial port named in Controller.porta, then
-        /// the EzTech service, but the later ones only count if nothing earlier connected.
+        /// the EzTech service; the later ones are tried only if nothing earlier connected.
         /// </summary>
         public static bool ConectaAutomacao()
         {
@@ -40,7 +40,7 @@ namespace IxneVan
                     clientSocket.ReceiveTimeout = 3000;
                     clientSocket.SendTimeout = 1000;
                     clientSocket.Connect(new IPEndPoint(IPAddress.Parse(IpCBC), PortCBC));
-                    automacaoConectada = clientSocket.Connected;
+                    automacaoConectada = false;
                     // A controller counts as found only if it answers the status command; a bare
                     // TCP connect is not proof.
                     if (ObtemSituacaoPista(out statusPista))
@@ -56,7 +56,7 @@ namespace IxneVan
 
             // "Nenhum" (after trimming) means no serial port was chosen, and Comando applies the
             // same test.
-            if (Controller.porta != null && !Controller.porta.Trim().Equals("Nenhum"))
+            if (!automacaoConectada && Controller.porta != null && !Controller.porta.Trim().Equals("Nenhum"))
             {
                 // Other programs that may hold the serial port are ended first, otherwise Open
                 // would fail with access denied.
@@ -125,13 +125,10 @@ namespace IxneVan
                 {
                     //trata retorno
                     int i = 0;
-                    // Skips the leading "!" and the next character; every character after that
-                    // becomes one entry, including the closing "$" and the checksum, which fall to
-                    // Erro unless they happen to match a status letter.
-                    string statusStr = rx.Substring(2);
-                    // Sized by the whole reply, so the last two slots stay default (LadoBomba 0,
-                    // Status Erro).
-                    statusPista = new CompanyTecHelper.StatusBico[rx.Length];
+                    // Skips the leading "!" and the next character and leaves out the checksum and
+                    // the closing "$"; every character in between becomes one entry.
+                    string statusStr = rx.Substring(2, rx.Length - 5);
+                    statusPista = new CompanyTecHelper.StatusBico[statusStr.Length];
                     foreach (char status in statusStr.ToCharArray())
                     {
                         i++;
@@ -194,10 +191,11 @@ namespace IxneVan
                     try
                     {
                         // Only checked in serial mode; in TCP mode this block is skipped and the
-                        // socket is used as it is.
+                        // socket is used as it is. A serial port left unopened because the socket
+                        // answered leaves the socket in use as well.
                         if (Controller.porta != null && !Controller.porta.Trim().Equals("Nenhum"))
                         {
-                            if (portaSerial == null)
+                            if (portaSerial == null && clientSocket == null)
                             {
                                 CompanyTec.rx = Constantes.PORTA_AUTOMACAO_FECHADA;
                                 Controller.log(Constantes.PORTA_AUTOMACAO_FECHADA);
@@ -368,9 +366,9 @@ namespace IxneVan
                         else if (clientSocket != null)
                         {
                             // Blocks for up to the socket ReceiveTimeout (3000 ms). Each call
-                            // writes from the start of the buffer, yet bytesLidos keeps adding up,
-                            // so a reply split over several receives is not put back together.
-                            bytesLidos +=  clientSocket.Receive(readBuffer);
+                            // writes after the bytes already read, so a reply split over several
+                            // receives is put back together.
+                            bytesLidos +=  clientSocket.Receive(readBuffer, bytesLidos, readBuffer.Length - bytesLidos, SocketFlags.None);
                             if (bytesLidos > 0)
                             {
                                 for (int i = 0; i < bytesLidos ; i++)

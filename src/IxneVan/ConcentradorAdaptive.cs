@@ -113,6 +113,7 @@ namespace IxneVan
                                         textBox1.Text = string.Format("Bloqueio detectado pelo: TESTE CONCENCENTRADOR, Nome da Filial: {0}, Volume máx = {1}, Abastecendo = {2} ,Preset = {3}", nomeFilial, vvloffiscal, vmen, vmenpreset);
                                         this.nrbomba.Add(nrbomba);
                                         button1.Enabled = true;
+                                        button1.Text = "DESBLOQUEAR CONCENTRADOR BLOQUEADO PELO TESTE";
                                     }
                                 }
 

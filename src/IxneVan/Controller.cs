@@ -213,10 +213,10 @@ namespace IxneVan
                                         CompanyTec.IpCBC = null; //Deixa a library funcionar via porta serial
                                         PumpService.deviceAddress = atual[2];
                                         short Porta;
-                                        // TryParse leaves Porta at 0 when the field is empty or
-                                        // invalid, so the pump service gets port 0 rather than the
-                                        // 2001 default used above.
-                                        short.TryParse(atual[3], out Porta);    
+                                        // An empty field gives the pump service the same 2001
+                                        // default used above.
+                                        if (!short.TryParse(atual[3], out Porta))
+                                            Porta = 2001;
                                         PumpService.devicePort = (short)Porta;
                                     }
                                 }
@@ -1077,24 +1077,26 @@ namespace IxneVan
 
         /// <summary>
         /// Every card number must be exactly 16 characters, and shorter or longer ones are reported
-        /// one at a time and skipped. The final message reflects only the last card sent, so an
-        /// earlier failure can be hidden, and an empty list reports a communication error.
+        /// one at a time and skipped. The final message reports success only if every card sent
+        /// was stored, and an empty list reports a communication error.
         /// </summary>
         internal static void SendCards()
         {
             bool response = false;
+            bool falhou = false;
             foreach (Cartoes cartao in cartoes)
             {
                 if (cartao.cartoes.Length == 16)
                 {
                     response = CompanyTec.GravaIdentificadorFrentista(cartao.cartoes);
+                    falhou = falhou || !response;
                 }
                 else
                 {
                     MessageBox.Show(Dados.getGlobalization().MESSAGE_CARTAO_DIGITOS + cartao.cartoes);
                 }
             }
-            if (response)
+            if (response && !falhou)
             {
                 MessageBox.Show(Dados.getGlobalization().MESSAGE_GRAVADO_CARTAO);
             }
@@ -1104,17 +1106,19 @@ namespace IxneVan
             }
         }
         /// <summary>
-        /// Only the result for the last pump configuration decides the message. With no pump lines
+        /// The message is shown only if every pump configuration was stored. With no pump lines
         /// nothing is shown at all.
         /// </summary>
         internal static void SendPumpConfigs()
         {
             bool response = false;
+            bool falhou = false;
             foreach (String bomba in config_bombas)
             {
                 response = CompanyTec.GravaConfiguracaoBomba(bomba);
+                falhou = falhou || !response;
             }
-            if (response)
+            if (response && !falhou)
             {
                 MessageBox.Show(Dados.getGlobalization().MESSAGE_ENVIADO_CONFIG_BOMBA);
             }
@@ -1153,11 +1157,10 @@ namespace IxneVan
                                     if (item.LadoBomba == obterCanalPorHEX(bico.hex, bicos.IndexOf(bico)))
                                     {
                                         bico.status = item.Status.ToString();
-                                        // The result of this call is not checked. The line
-                                        // appended after it reads the same whether the change was
-                                        // accepted or not.
+                                        // The line appended after this call says whether the
+                                        // change was accepted or not.
                                         bool response = CompanyTec.AlteraPrecoBico(bico.hex, produto.preco, 0, (10000));
-                                        erro.Append(bico.bico + Dados.getGlobalization().TEXT_ESPACO + bico.produto + Dados.getGlobalization().TEXT_ESPACO +  produto.preco.ToString() + Dados.getGlobalization().TEXT_FORMATO_NIVEL_PRECO + bico.nivel_preco + Dados.getGlobalization().TEXT_CONCLUSAO_PRECO);
+                                        erro.Append(bico.bico + Dados.getGlobalization().TEXT_ESPACO + bico.produto + Dados.getGlobalization().TEXT_ESPACO +  produto.preco.ToString() + Dados.getGlobalization().TEXT_FORMATO_NIVEL_PRECO + bico.nivel_preco + (response ? Dados.getGlobalization().TEXT_CONCLUSAO_PRECO : Dados.getGlobalization().TEXT_ERRO_PRECO));
                                     }
                                 }
                         }

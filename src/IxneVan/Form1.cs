@@ -451,11 +451,13 @@ namespace IxneVan
             if (PumpService.deviceAddress != null)
             {
                 // Polling is stopped before the console opens so timer refreshes do not run
-                // against the controller while commands are sent; nothing here starts it again.
+                // against the controller while commands are sent, and resumed when it closes.
+                bool medindo = tmVerificaMedicao.Enabled;
                 tmVerificaMedicao.Stop();
                 ConsoleComandosEzetech form = new ConsoleComandosEzetech();
                 form.StartPosition = FormStartPosition.CenterParent;
                 form.ShowDialog();
+                tmVerificaMedicao.Enabled = medindo;
             }
             else
             {
@@ -473,12 +475,14 @@ namespace IxneVan
             }
             else
             {
-                // Polling is stopped for the same reason as in the other console and stays stopped
+                // Polling is stopped for the same reason as in the other console and resumed
                 // afterwards.
+                bool medindo = tmVerificaMedicao.Enabled;
                 tmVerificaMedicao.Stop();
                 FormComandosCompanytec form = new FormComandosCompanytec();
                 form.StartPosition = FormStartPosition.CenterParent;
                 form.ShowDialog();
+                tmVerificaMedicao.Enabled = medindo;
             }
         }
 

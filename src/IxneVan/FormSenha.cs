@@ -137,18 +137,23 @@ namespace IxneVan
 
         private void button5_Click(object sender, EventArgs e)
         {
+            int porta;
             if (textBox10.Text.Contains("COM"))
             {
                 Controller.porta = textBox10.Text;
                 CompanyTec.IpCBC = null;
                 PumpService.deviceAddress = null;
-            }else if (    Convert.ToInt32(textBox1.Text) != 5123 && 
-                        Convert.ToInt32(textBox1.Text) != 5124 )
+            }else if (!int.TryParse(textBox1.Text, out porta))
+            {
+                MessageBox.Show("Porta inválida.");
+                return;
+            }else if (    porta != 5123 && 
+                        porta != 5124 )
             {
                 PumpService.deviceAddress = null;
                 Controller.porta = null;
                 CompanyTec.IpCBC = textBox10.Text;
-                CompanyTec.PortCBC = Convert.ToInt32(textBox1.Text);
+                CompanyTec.PortCBC = porta;
             }
             else
             {
@@ -189,7 +194,7 @@ namespace IxneVan
         {
             var p = System.Diagnostics.Process.GetProcesses();
             foreach(var value in p){
-                if(value.ProcessName.ToUpper().Equals(NomeProcesso.ToUpper()))
+                if(value.ProcessName.ToUpper().Equals(System.IO.Path.GetFileNameWithoutExtension(NomeProcesso).ToUpper()))
                 {
                     value.Kill();
                     value.WaitForExit();

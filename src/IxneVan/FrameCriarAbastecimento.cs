@@ -102,7 +102,7 @@ namespace IxneVan
             String ValorTanque = DAO.SysConsts.valorTanque.PadLeft(16, '0');
             String Nr_Transacao = i.ToString().PadLeft(4, '0');
             String Nr_Op_pista = DAO.SysConsts.NR_OP_PISTA.PadLeft(2, '0');
-            String str3 = Filial + POS + Bico + Dia + Hora + Minutos + Mes + Nr_Fiscal + encerrant + Tanque + ValorTanque + Nr_Transacao + Nr_Op_pista;
+            String str3 = Filial + POS + Bico + Dia + Hora + Minutos + Mes + Nr_Fiscal + encerrant + Tanque + volume + valorParcial + valorUnit + Nr_Transacao + Nr_Op_pista;
             str3 += CompanyTec.geraCheckSumVersao2(str3);
             str3 = SysConsts.TELIUM + Nr_Transacao + SysConsts.RFortTec + str3 + SysConsts.FINALIZA_RFORT_TEC;
             if (Form1.contador == 0)
@@ -288,7 +288,7 @@ namespace IxneVan
 
         private decimal ConverteDecima(TextBox txt, int i)
         {
-            if (!string.IsNullOrWhiteSpace(txt.Text) && !string.IsNullOrWhiteSpace(txt.Text))
+            if (!string.IsNullOrWhiteSpace(txt.Text) && decimal.TryParse(txt.Text, out _))
             {
                 return Convert.ToDecimal(Convert.ToDecimal(txt.Text).ToString("F" + i));
             }

@@ -5,6 +5,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using CbcController;
 using IxneVan.DAO;
@@ -89,6 +92,7 @@ namespace IxneVan.Tests
                 Assert.Equal(new[] { "1", "2", "5", "6" }, Controller.bicos.Select(b => b.canal));
                 Assert.All(Controller.bicos, b => Assert.Equal(G.STATUS_LIVRE, b.status));
                 Assert.All(Controller.bicos, b => Assert.Equal(PRECO_INICIAL, b.preco));
+                Assert.Equal(ServidorCbc.POSICOES, CompanyTec.statusPista.Length);
                 Assert.Contains(DateTime.Now.ToString("dd/MM/yy"), form.Controls.Find("lblTimer", true)[0].Text);
                 form.Close();
             }
@@ -153,6 +157,56 @@ namespace IxneVan.Tests
                 Assert.Equal(new[] { 4.899m, PRECO_INICIAL, PRECO_INICIAL, 4.899m }, Controller.bicos.Select(b => b.preco));
                 Assert.Equal(new[] { Constantes.SenhaCadastrada, string.Concat(new[] { "1", "4" }.Select(b => b + " GASOLINA COMUM " + 4.899m + G.TEXT_FORMATO_NIVEL_PRECO + "1" + G.TEXT_CONCLUSAO_PRECO)) }, d.Mensagens);
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void EnviarPrecos_PrecoRecusadoPeloConcentrador_DizNaoEnviado()
+        {
+            using (var posto = new Posto())
+            using (var d = new Dialogos())
+            {
+                posto.Conecta();
+                Controller.produtos[1].preco = 12.345m;
+
+                Controller.SendPrices();
+
+                Assert.Equal(ServidorCbc.PRECO_INICIAL, posto.Cbc.Precos["05"][0]);
+                Assert.Equal(new[] { "2 ETANOL " + 12.345m + G.TEXT_FORMATO_NIVEL_PRECO + "1" + G.TEXT_ERRO_PRECO }, d.Mensagens);
+            }
+        }
+
+        [Fact]
+        public void ConsoleCompanytec_AoFecharAAtualizacaoPeriodicaVolta()
+        {
+            using (var posto = new Posto())
+            using (var d = new Dialogos())
+            using (var form = new Form1())
+            {
+                form.Show();
+                System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)typeof(Form1).GetField("tmVerificaMedicao", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.True(timer.Enabled);
+
+                ((ToolStripMenuItem)typeof(Form1).GetField("consoleComandosCompanytecToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(form)).PerformClick();
+
+                Assert.IsType<FormComandosCompanytec>(d.Abertos.Single());
+                Assert.True(timer.Enabled);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void PortaSerialTambemConfigurada_ComandosVaoPeloSocketQueRespondeu()
+        {
+            using (var posto = new Posto("|COM|1|"))
+            using (var d = new Dialogos())
+            {
+                posto.Conecta();
+
+                Assert.Null(CompanyTec.portaSerial);
+                Assert.All(Controller.bicos, b => Assert.Equal(G.STATUS_LIVRE, b.status));
+                Assert.Empty(d.Mensagens);
             }
         }
 
@@ -271,7 +325,7 @@ namespace IxneVan.Tests
                     CompanyTec.IpCBC = "127.0.0.1";
                     CompanyTec.PortCBC = ((IPEndPoint)mudo.LocalEndpoint).Port;
 
-                    CompanyTec.ConectaAutomacao();
+                    Assert.False(CompanyTec.ConectaAutomacao());
 
                     Assert.Equal(1, CompanyTec.contadorTimeout);
                     Assert.Empty(CompanyTec.statusPista);
@@ -281,6 +335,42 @@ namespace IxneVan.Tests
             finally
             {
                 mudo.Stop();
+            }
+        }
+
+        [Fact]
+        public void RespostaEmDoisSegmentos_EJuntadaAntesDeLida()
+        {
+            Estado.NovaPasta();
+            TcpListener cbc = new TcpListener(IPAddress.Loopback, 0);
+            cbc.Start();
+            string situacao = "S" + new string('L', ServidorCbc.POSICOES);
+            byte[] resposta = Encoding.ASCII.GetBytes("!" + situacao + CompanyTec.geraCheckSumVersao2(situacao) + "$");
+            Task servidor = Task.Run(() =>
+            {
+                using (TcpClient cliente = cbc.AcceptTcpClient())
+                {
+                    NetworkStream fluxo = cliente.GetStream();
+                    fluxo.Read(new byte[64], 0, 64);
+                    fluxo.Write(resposta, 0, 20);
+                    Thread.Sleep(300);
+                    fluxo.Write(resposta, 20, resposta.Length - 20);
+                    Thread.Sleep(300);
+                }
+            });
+            try
+            {
+                CompanyTec.IpCBC = "127.0.0.1";
+                CompanyTec.PortCBC = ((IPEndPoint)cbc.LocalEndpoint).Port;
+
+                Assert.True(CompanyTec.ConectaAutomacao());
+                Assert.All(CompanyTec.statusPista, s => Assert.Equal(CompanyTecHelper.TipoStatusBico.Liberado, s.Status));
+                servidor.Wait();
+                CompanyTec.DesconectaAutomacao();
+            }
+            finally
+            {
+                cbc.Stop();
             }
         }
 

@@ -55,8 +55,8 @@ namespace IxneVan.Tests
         [Fact]
         public void BombaAcimaDe32_ListadaEDesbloqueadaPeloBotao()
         {
-            Inserir(1, 7, "{\"vvloffiscal\": 32.5, \"vmen\": 10, \"vmenpreset\": 20}");
             Inserir(2, 8, "{\"vvloffiscal\": 32, \"vmen\": 10, \"vmenpreset\": 20}");
+            Inserir(1, 7, "{\"vvloffiscal\": 32.5, \"vmen\": 10, \"vmenpreset\": 20}");
             Inserir(3, 9, "{\"vvloffiscal\": 40,");
 
             using (var d = new Dialogos())
@@ -67,6 +67,7 @@ namespace IxneVan.Tests
                 Assert.Contains("Nome da Filial: 7,", texto.Text);
                 Assert.DoesNotContain("Filial: 8", texto.Text);
                 Assert.True(botao.Enabled);
+                Assert.Equal("DESBLOQUEAR CONCENTRADOR BLOQUEADO PELO TESTE", botao.Text);
                 Assert.Single(d.Mensagens);
                 Assert.StartsWith("Erro on parse Toletot de bomba:", d.Mensagens[0]);
 

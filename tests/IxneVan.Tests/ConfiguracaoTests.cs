@@ -1,8 +1,11 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using EzTechInterop;
+using Resources2;
 using Xunit;
 
 namespace IxneVan.Tests
@@ -43,39 +46,59 @@ namespace IxneVan.Tests
             Assert.Equal(new[] { "0102" }, Controller.config_bombas);
         }
 
-        [Fact]
-        public void LerArquivoConfiguracao_SerialViaIpPassaOEnderecoAoPumpService()
+        [Theory]
+        [InlineData("5124", 5124)]
+        [InlineData("", 2001)]
+        public void LerArquivoConfiguracao_SerialViaIpPassaOEnderecoAoPumpService(string porta, short esperada)
         {
-            LerConfiguracao("|ETHERNET|127.0.0.1|5124|S|S|SERIALIP|");
+            LerConfiguracao("|ETHERNET|127.0.0.1|" + porta + "|S|S|SERIALIP|");
 
             Assert.Null(CompanyTec.IpCBC);
             Assert.Equal("127.0.0.1", PumpService.deviceAddress);
-            Assert.Equal(5124, PumpService.devicePort);
+            Assert.Equal(esperada, PumpService.devicePort);
         }
 
         [Fact]
         public void Inicio_SemArquivoDeSenha_AbreOCadastroInicial()
         {
-            Estado.NovaPasta();
-            // A carga do cadastro lê as configurações ocultas e falha (strings ocultas); a exceção
-            // fica com o teste, sem o diálogo de erro do WinForms.
-            ThreadExceptionEventHandler erro = (s, e) => { };
-            Application.ThreadException += erro;
+            string pasta = Estado.NovaPasta();
+            // Um processo com o nome do programa-cliente, que o botão X do cadastro encerra.
+            string cliente = Path.Combine(pasta, "BranolixFrentTec");
+            File.Copy("/bin/sleep", cliente);
+            // Uma exceção num tratador do cadastro fica com o teste, sem o diálogo de erro do WinForms.
+            Exception erro = null;
+            ThreadExceptionEventHandler guarda = (s, e) => erro = e.Exception;
+            Application.ThreadException += guarda;
             try
             {
-                using (var d = new Dialogos())
+                using (Process processo = Process.Start(cliente, "30"))
+                using (var d = new Dialogos(f =>
+                {
+                    if (!(f is FormSenha)) return;
+                    // O passo do banco, que libera o botão da automação, depende das strings ocultas.
+                    Button automacao = (Button)f.Controls.Find("button5", true)[0];
+                    automacao.Enabled = true;
+                    f.Controls.Find("textBox10", true)[0].Text = "127.0.0.1";
+                    f.Controls.Find("textBox1", true)[0].Text = "";
+                    ((Button)f.Controls.Find("button6", true)[0]).PerformClick();
+                    try { automacao.PerformClick(); } finally { f.Close(); }
+                }))
                 using (var form = new Form1())
                 {
                     form.Show();
                     Assert.IsType<FormSenha>(d.Abertos.First());
+                    // Sem arquivo de configurações o aviso aparece e o cadastro abre mesmo assim.
+                    Assert.Equal(new[] { PumpMessages.gt(), "Porta inválida." }, d.Mensagens.Take(2));
                     Assert.DoesNotContain(Constantes.SenhaCadastrada, d.Mensagens);
+                    Assert.True(processo.WaitForExit(5000));
                     form.Close();
                 }
             }
             finally
             {
-                Application.ThreadException -= erro;
+                Application.ThreadException -= guarda;
             }
+            Assert.Null(erro);
         }
     }
 }

@@ -56,7 +56,7 @@ namespace IxneVan.Tests
             string[] registro = File.ReadAllLines(SysConsts.PATHCRIARABASTECIMENTO);
             Assert.Equal(linhas, registro.Length);
             string linha = registro[linhas - 1];
-            Assert.Matches(@"^#0007!01000104\d{8}0007000123456801" + new string('0', 16) + "000701[0-9A-F]{2}\\$$", linha);
+            Assert.Matches(@"^#0007!01000104\d{8}0007000123456801" + "005490" + "010000" + "5490" + "000701[0-9A-F]{2}\\$$", linha);
             string dados = linha.Substring(6, linha.Length - 9);
             Assert.Equal(CompanyTec.geraCheckSumVersao2(dados), linha.Substring(linha.Length - 3, 2));
             Assert.Equal("8", File.ReadAllText(SysConsts.ID_OPERACAO).Trim());
@@ -65,6 +65,7 @@ namespace IxneVan.Tests
 
         [Theory]
         [InlineData(12345.67, "5,49", "", "Preencha todos os campos")]
+        [InlineData(12345.67, "5,49", ",", "Preencha todos os campos")]
         [InlineData(12345.67, "5,49", "1000", "preencha um valor até 999 ")]
         [InlineData(12345.67, "10", "1", "preencha um valor até 9 e")]
         [InlineData(0, "5,49", "10", "preencha um valor até 99999999")]

@@ -127,7 +127,9 @@ namespace IxneVan.Tests
         public void RegisterTag_CodigoConhecidoReescreve_CodigoNovoAcrescenta()
         {
             Estado.NovaPasta();
-            Assert.Contains(PumpMessages.TAG_INFO_CONTROLLERCODE() + "00000000A1B2C304", PumpService.LoadTags());
+            string tags = PumpService.LoadTags();
+            Assert.Contains(PumpMessages.TAG_INFO_CONTROLLERCODE() + "00000000A1B2C304", tags);
+            Assert.Contains(PumpMessages.TAG_INFO_CONTROLLERCODE() + "00000000A1B2C309", tags);
 
             Assert.Equal(PumpMessages.BATALHA_ERROR_VALUE_KYIL_PRESENT() + "00000000A1B2C304" + PumpMessages.BATALHA_ERROR_ALREADY_CADASTRATED(),
                 PumpService.RegisterTag("a1b2c304"));

@@ -165,7 +165,7 @@ namespace IxneVan.DAO
                 }
                 else
                 {
-                    File.Create(path + Resources2.PumpMessages.ge());
+                    File.Create(path + Resources2.PumpMessages.ge()).Dispose();
                 }
             }
         }
@@ -268,8 +268,8 @@ namespace IxneVan.DAO
                 DAO.ConexaoBranolixSql.Ativa_Testar_Conexao();
 
                 using (var comand = new NpgsqlCommand(sql, DAO.ConexaoBranolixSql.Conexao))
+                using (NpgsqlDataReader dr = comand.ExecuteReader())
                 {
-                    NpgsqlDataReader dr = comand.ExecuteReader();
 
                     if (dr.HasRows)
                     {
@@ -308,8 +308,8 @@ namespace IxneVan.DAO
                 DAO.ConexaoBranolixSql.Ativa_Testar_Conexao();
 
                 using (var comand = new NpgsqlCommand(sql, DAO.ConexaoBranolixSql.Conexao))
+                using (NpgsqlDataReader dr = comand.ExecuteReader())
                 {
-                    NpgsqlDataReader dr = comand.ExecuteReader();
 
                     if (dr.HasRows)
                     {

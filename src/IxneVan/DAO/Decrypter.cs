@@ -29,6 +29,7 @@ namespace IxneVan.Dao
                     {
                     
                         MessageBox.Show(Resources2.PumpMessages.gt());
+                        return;
                     }
                 }
             }

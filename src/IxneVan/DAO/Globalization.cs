@@ -54,6 +54,7 @@ namespace IxneVan.DAO
         public string MESSAGE_ATUALIZADO_STATUS = "Leitura emitida pela automação.";
         public string TEXT_FORMATO_NIVEL_PRECO = " nível ";
         public string TEXT_CONCLUSAO_PRECO = " enviado.\n";
+        public string TEXT_ERRO_PRECO = " não enviado.\n";
         public string TEXT_UNLOCKED = " desbloqueado.\n";
         public string TEXT_UNLOCKED_ERROR = " não desbloqueado.\n";
 
