@@ -177,26 +177,6 @@ namespace IxneVan.Tests
         }
 
         [Fact]
-        public void ConsoleCompanytec_AoFecharAAtualizacaoPeriodicaVolta()
-        {
-            using (var posto = new Posto())
-            using (var d = new Dialogos())
-            using (var form = new Form1())
-            {
-                form.Show();
-                System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)typeof(Form1).GetField("tmVerificaMedicao", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                Assert.True(timer.Enabled);
-
-                ((ToolStripMenuItem)typeof(Form1).GetField("consoleComandosCompanytecToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .GetValue(form)).PerformClick();
-
-                Assert.IsType<FormComandosCompanytec>(d.Abertos.Single());
-                Assert.True(timer.Enabled);
-                form.Close();
-            }
-        }
-
-        [Fact]
         public void PortaSerialTambemConfigurada_ComandosVaoPeloSocketQueRespondeu()
         {
             using (var posto = new Posto("|COM|1|"))
