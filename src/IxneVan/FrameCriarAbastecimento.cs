@@ -288,9 +288,9 @@ namespace IxneVan
 
         private decimal ConverteDecima(TextBox txt, int i)
         {
-            if (!string.IsNullOrWhiteSpace(txt.Text) && decimal.TryParse(txt.Text, out _))
+            if (!string.IsNullOrWhiteSpace(txt.Text) && decimal.TryParse(txt.Text, out decimal lido))
             {
-                return Convert.ToDecimal(Convert.ToDecimal(txt.Text).ToString("F" + i));
+                return Convert.ToDecimal(lido.ToString("F" + i));
             }
             return 0;
         }
