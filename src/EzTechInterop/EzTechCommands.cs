@@ -5,14 +5,14 @@ namespace EzTechInterop
 {
     class EzTechCommands
     {
-        /// <summary> Envia comandos $ &lt;- </summary>
-        public static int SendStringCommand(string _Comando, short _Param)
+        /// <summary> Conecta ao controlador </summary>
+        public static int Logon(string endereco, short porta)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return (IxneVan.Eztech.EzTech.i.A(14, (short)1, _Comando, _Param, (short)0, 10000, 0, IntPtr.Zero, 0));
+                    return (IxneVan.Eztech.EzTech.Driver.Conecta(14, (short)1, endereco, porta, (short)0, 10000, 0, IntPtr.Zero, 0));
                 }
                 catch (Exception e)
                 {
@@ -21,13 +21,13 @@ namespace EzTechInterop
             }
         }
 
-        public static int GetStatus(ref int totaisEncerrante)
+        public static int GetHoseCount(ref int quantidade)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.C(ref totaisEncerrante);
+                    return IxneVan.Eztech.EzTech.Driver.QuantidadeHoses(ref quantidade);
                 }
                 catch (Exception e)
                 {
@@ -36,13 +36,13 @@ namespace EzTechInterop
             }
         }
 
-        public static int ExecuteIntCommand(int bomba, ref int encerrante)
+        public static int GetHoseId(int posicao, ref int hoseId)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.b(bomba, ref encerrante);
+                    return IxneVan.Eztech.EzTech.Driver.HosePorPosicao(posicao, ref hoseId);
                 }
                 catch (Exception e)
                 {
@@ -51,14 +51,14 @@ namespace EzTechInterop
             }
         }
 
-        /// <summary> Retorna preços </summary>
-        public static int ReadDoubleValues(int bico, ref int estado, ref int PREP, ref int PRPV, ref int PRAP, ref double IA, ref double FA, ref double QA, ref double AC)
+        /// <summary> Retorna a configuração e os preços do hose </summary>
+        public static int GetHoseConfig(int hoseId, ref int numero, ref int bomba, ref int grade, ref int codigo, ref double preco1, ref double preco2, ref double preco3, ref double preco4)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.A(bico, ref estado, ref PREP, ref PRPV, ref PRAP, ref IA, ref FA, ref QA, ref AC);
+                    return IxneVan.Eztech.EzTech.Driver.PropriedadesHose(hoseId, ref numero, ref bomba, ref grade, ref codigo, ref preco1, ref preco2, ref preco3, ref preco4);
                 }
                 catch (Exception e)
                 {
@@ -67,10 +67,10 @@ namespace EzTechInterop
             }
         }
 
-        /// <summary>        /// Retorna Preco 1 do Bico        /// </summary>
-        public static int ReadShortResult(int bico, out short precos)
+        /// <summary> Retorna o lado da bomba </summary>
+        public static int GetPumpSide(int bomba, out short lado)
         {
-            precos = 0;
+            lado = 0;
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
@@ -91,7 +91,7 @@ namespace EzTechInterop
                     short ret5 = 0;
                     short ret6 = 0;
                     short ret7 = 0;
-                    return (IxneVan.Eztech.EzTech.i.A(bico, ref estado, ref hora, ref volumeTotal, ref precos, ref valTempJan, ref valTempJid, ref vlAdic,
+                    return (IxneVan.Eztech.EzTech.Driver.PropriedadesBomba(bomba, ref estado, ref hora, ref volumeTotal, ref lado, ref valTempJan, ref valTempJid, ref vlAdic,
                         ref ret1, ref ret2, ref ret3, ref nf, ref mangueira, ref produto, ref ret4, ref ret5, ref ret6, ref ret7));
                 }
                 catch (Exception e)
@@ -101,14 +101,14 @@ namespace EzTechInterop
             }
         }
 
-        /// <summary> Lê o estado do Display do Conferidor </summary>
-        public static int GetDeviceState(ref int display)
+        /// <summary> Lê o id da primeira transação pendente </summary>
+        public static int GetPendingTransactionId(ref int transacaoId)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.C(1, ref display);
+                    return IxneVan.Eztech.EzTech.Driver.TransacaoPorPosicao(1, ref transacaoId);
                 }
                 catch (Exception e)
                 {
@@ -118,14 +118,14 @@ namespace EzTechInterop
         }
 
         ///<summary> Lê abastecimento não coletado</summary>
-        public static int ReadExtendedRecord(int bico,
-                             ref int estado,
-                             ref short nf,
-                             ref short mangueira,
-                             ref double PREP,
-                             ref short codProd,
-                             ref double VOLUME,
-                             ref double VTot,
+        public static int GetTransactionData(int transacaoId,
+                             ref int hoseId,
+                             ref short estado,
+                             ref short bomba,
+                             ref double quantidade,
+                             ref short nivelPreco,
+                             ref double valor,
+                             ref double preco,
                              ref double VTemp,
                              ref System.DateTime Inicio_Ab,
                              ref int Ap,
@@ -133,23 +133,23 @@ namespace EzTechInterop
                              ref int IV,
                              ref int FQT,
                              ref System.DateTime Fim_Ab,
-                             ref double FAJ,
+                             ref double conta,
                              ref double FV,
                              ref double FVTot,
-                             ref double FVTem,
+                             ref double desconto,
                              ref double AC,
                              ref double VAP,
                              ref long Mobile_Id,
-                             ref int SamPos,
+                             ref int frentista,
                              ref int MOP)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.A(bico, ref estado, ref nf, ref mangueira, ref PREP, ref codProd,
-                                    ref VOLUME, ref VTot, ref VTemp, ref Inicio_Ab, ref Ap, ref IQT, ref IV, ref FQT, ref Fim_Ab, ref FAJ,
-                                    ref FV, ref FVTot, ref FVTem, ref AC, ref VAP, ref Mobile_Id, ref SamPos, ref MOP);
+                    return IxneVan.Eztech.EzTech.Driver.DadosTransacao(transacaoId, ref hoseId, ref estado, ref bomba, ref quantidade, ref nivelPreco,
+                                    ref valor, ref preco, ref VTemp, ref Inicio_Ab, ref Ap, ref IQT, ref IV, ref FQT, ref Fim_Ab, ref conta,
+                                    ref FV, ref FVTot, ref desconto, ref AC, ref VAP, ref Mobile_Id, ref frentista, ref MOP);
                 }
                 catch (Exception e)
                 {
@@ -158,13 +158,13 @@ namespace EzTechInterop
             }
         }
 
-        public static int ResetCounter(ref int ticket)
+        public static int GetPendingTransactionCount(ref int quantidade)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.c(ref ticket);
+                    return IxneVan.Eztech.EzTech.Driver.QuantidadeTransacoes(ref quantidade);
                 }
                 catch (Exception e)
                 {
@@ -174,7 +174,7 @@ namespace EzTechInterop
         }
 
         ///<summary> Carrega valores do ticket buscado $ B </summary>
-        public static int ReadStringRecord(int ticket,
+        public static int ReadTicket(int ticket,
                              ref int codigoRetorno,
                              ref string placa,
                              ref string funcionario,
@@ -185,7 +185,7 @@ namespace EzTechInterop
             {
                 try
                 {
-                    return (IxneVan.Eztech.EzTech.i.A(ticket, ref codigoRetorno, ref placa,
+                    return (IxneVan.Eztech.EzTech.Driver.DadosTicket(ticket, ref codigoRetorno, ref placa,
                                                                 ref funcionario, ref odometro, ref operador));
                 }
                 catch (Exception e)
@@ -195,7 +195,7 @@ namespace EzTechInterop
             }
         }
 
-        public static int ReadRecordWithCode(int ticket,
+        public static int ReadTicketCategory(int ticket,
                              ref int codigoRetorno,
                              ref string placa,
                              ref string funcionario,
@@ -205,7 +205,7 @@ namespace EzTechInterop
             {
                 try
                 {
-                    return (IxneVan.Eztech.EzTech.i.A(ticket, ref codigoRetorno, ref placa,
+                    return (IxneVan.Eztech.EzTech.Driver.CategoriaTicket(ticket, ref codigoRetorno, ref placa,
                                                                 ref funcionario, ref categoria));
                 }
                 catch (Exception e)
@@ -215,14 +215,14 @@ namespace EzTechInterop
             }
         }
 
-        /// <summary> Zera encerrante do bico$ +, $ R</summary>
-        public static int SetShortValue(int bico, short param)
+        /// <summary> Autoriza o hose no lado informado </summary>
+        public static int AuthorizeHose(int hose, short lado)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.A(bico, param);
+                    return IxneVan.Eztech.EzTech.Driver.AutorizaHose(hose, lado);
                 }
                 catch (Exception e)
                 {
@@ -232,13 +232,13 @@ namespace EzTechInterop
         }
 
         /// <summary> Seleciona mangueira do bico$ +</summary>
-        public static int SetShortCommand(int bico, short param)
+        public static int SelectHose(int bico, short param)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.a(bico, param);
+                    return IxneVan.Eztech.EzTech.Driver.SelecionaNivelPreco(bico, param);
                 }
                 catch (Exception e)
                 {
@@ -247,13 +247,13 @@ namespace EzTechInterop
             }
         }
 
-        public static int ReadPriceRecord(int codigo, ref short valor1, ref short valor2, ref double valor3, ref double valor4)
+        public static int ReadPriceRecord(int hose, ref short hoseId, ref short bomba, ref double preco, ref double valor)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return (IxneVan.Eztech.EzTech.i.A(codigo, ref valor1, ref valor2, ref valor3, ref valor4));
+                    return (IxneVan.Eztech.EzTech.Driver.RegistroPreco(hose, ref hoseId, ref bomba, ref preco, ref valor));
                 }
                 catch (Exception e)
                 {
@@ -262,14 +262,14 @@ namespace EzTechInterop
             }
         }
 
-        /// <summary> Envia preço </summary>
-        public static int SetPrice(int produto, double preco)
+        /// <summary> Envia o valor do preset </summary>
+        public static int PresetAmount(int hose, double valor)
         {
             lock (IxneVan.Eztech.EzTech.LOCK_COMANDOS)
             {
                 try
                 {
-                    return IxneVan.Eztech.EzTech.i.A(produto, (short)2, (short)1, preco, 0);
+                    return IxneVan.Eztech.EzTech.Driver.Preset(hose, (short)2, (short)1, valor, 0);
                 }
                 catch (Exception e)
                 {

@@ -48,7 +48,7 @@ namespace EzTechInterop
             // at once without any driver traffic.
             if (!driverOpen)
             {
-                int initResult = EzTechCommands.SendStringCommand(deviceAddress, devicePort);
+                int initResult = EzTechCommands.Logon(deviceAddress, devicePort);
                 if (!Succeeded(initResult))
                 {
                     // On failure the user is shown a message box, and the call returns false
@@ -76,7 +76,7 @@ namespace EzTechInterop
         private static void LoadHoseConfiguration()
         {
             int configCount = 0;
-            if (!Succeeded(EzTechCommands.GetStatus(ref configCount)))
+            if (!Succeeded(EzTechCommands.GetHoseCount(ref configCount)))
                 throw new Exception(Resources2.PumpMessages.GENERAL_ERROR_GET_NCONFS());
             // The loop index is 1-based and includes configCount. A count of zero leaves every
             // nozzle untouched.
@@ -84,7 +84,7 @@ namespace EzTechInterop
             {
 
                 int hoseId = 0;
-                if (!Succeeded(EzTechCommands.ExecuteIntCommand(index, ref hoseId)))
+                if (!Succeeded(EzTechCommands.GetHoseId(index, ref hoseId)))
                     throw new Exception(Resources2.PumpMessages.GENERAL_ERROR_GET_IDPUMPCONF());
 
                 int number = 0;
@@ -96,12 +96,12 @@ namespace EzTechInterop
                 double value2 = 0;
                 double value3 = 0;
                 double value4 = 0;
-                if (!Succeeded(EzTechCommands.ReadDoubleValues(hoseId, ref number, ref pumpId, ref gradeId, ref hoseCode, ref value1, ref value2,
+                if (!Succeeded(EzTechCommands.GetHoseConfig(hoseId, ref number, ref pumpId, ref gradeId, ref hoseCode, ref value1, ref value2,
                     ref value3, ref value4)))
                     throw new Exception(Resources2.PumpMessages.GENERAL_ERROR_GET_PUMPCONF());
 
                 short side;
-                if (!Succeeded(EzTechCommands.ReadShortResult(pumpId, out side)))
+                if (!Succeeded(EzTechCommands.GetPumpSide(pumpId, out side)))
                     throw new Exception(Resources2.PumpMessages.GENERAL_ERROR_GET_SIDEPUMP());
 
                 // Dados.Configuracao_Atual is called once per configuration, and only while a
@@ -148,7 +148,7 @@ namespace EzTechInterop
             int pendingCount = 0;
             DateTime now = DateTime.Now;
 
-            int result = EzTechCommands.ResetCounter(ref pendingCount);
+            int result = EzTechCommands.GetPendingTransactionCount(ref pendingCount);
             Boolean success = Succeeded(result);
             if (success)
             {
@@ -160,7 +160,7 @@ namespace EzTechInterop
                 }
                 else
                 {
-                    result = EzTechCommands.GetDeviceState(ref transactionId);
+                    result = EzTechCommands.GetPendingTransactionId(ref transactionId);
                     success = Succeeded(result);
                     if (success)
                     {
@@ -180,7 +180,7 @@ namespace EzTechInterop
                         DateTime extraDate = DateTime.MinValue;
                         int extraId5 = 0;
                         string mop = String.Empty;
-                        result = EzTechCommands.ReadExtendedRecord(transactionId, ref hoseConfId, ref transactionState, ref pumpId, ref quantity, ref priceLevel,
+                        result = EzTechCommands.GetTransactionData(transactionId, ref hoseConfId, ref transactionState, ref pumpId, ref quantity, ref priceLevel,
                             ref amount, ref price, ref extraValue1, ref startDateTime, ref extraId1, ref extraId2, ref extraId3, ref extraId4, ref extraDate, ref accountValue, ref extraValue2, ref extraValue3, ref discount, ref extraValue4, ref extraValue5, ref extraLong, ref salesmanId,
                             ref extraId5);
                         if (Succeeded(result))
@@ -200,7 +200,7 @@ namespace EzTechInterop
                                 double configPrice4 = 0;
                                 string deviceClass = string.Empty;
                                 DateTime endDateTime = new DateTime();
-                                result = EzTechCommands.ReadDoubleValues(hoseConfId, ref configValue1, ref configValue2, ref configValue3, ref hose, ref configPrice1,
+                                result = EzTechCommands.GetHoseConfig(hoseConfId, ref configValue1, ref configValue2, ref configValue3, ref hose, ref configPrice1,
                                     ref configPrice2, ref configPrice3, ref configPrice4);
                                 if (Succeeded(result))
                                 {
@@ -245,7 +245,7 @@ namespace EzTechInterop
         /// <returns>Retorna a mensagem</returns>
         public static string AuthorizePump(int hose, short side)
         {
-            int result = EzTechCommands.SetShortValue(hose, side);
+            int result = EzTechCommands.AuthorizeHose(hose, side);
             Boolean success = Succeeded(result);
             if (success) return Resources2.PumpMessages.BATALHA_ERROR_BILLLOCKING_HOSE() + result.ToString();
             else return Resources2.PumpMessages.BATALHA_ERROR_BILLUNLOCKING_HOSE() + result.ToString();
@@ -334,7 +334,7 @@ namespace EzTechInterop
                         // apart, about 5 seconds, on top of the first attempt. After that the loop
                         // gives up and reports failure. The calling thread is blocked for the
                         // whole time.
-                        while (!Succeeded(EzTechCommands.SetPrice(bico.hoseId, Convert.ToDouble(value))))
+                        while (!Succeeded(EzTechCommands.PresetAmount(bico.hoseId, Convert.ToDouble(value))))
                         {
                             retriesSetAmount++;
 
@@ -582,9 +582,9 @@ namespace EzTechInterop
 
 					// Controller codes are stored in upper case, left-padded with '0' to sixteen
 					// characters, so RegisterTag can compare against them directly.
-					string SerialYLL = controllerCode.ToUpper().PadLeft(16, '0');
+					string controllerSerial = controllerCode.ToUpper().PadLeft(16, '0');
 
-                    controllerSerials.Add(SerialYLL);
+                    controllerSerials.Add(controllerSerial);
 
                     string retorno = Resources2.PumpMessages.BlankText();
 					retorno += Resources2.PumpMessages.TAG_INFO_HOSE() + hoseConfId.ToString();
@@ -592,7 +592,7 @@ namespace EzTechInterop
 					retorno += Resources2.PumpMessages.TAG_INFO_DESCRIPTION() + description;
 					retorno += Resources2.PumpMessages.TAG_INFO_ADDRESS() + address;
 					retorno += Resources2.PumpMessages.TAG_INFO_SERIALNUMBER() + serialNumber;
-					retorno += Resources2.PumpMessages.TAG_INFO_CONTROLLERCODE() + SerialYLL;
+					retorno += Resources2.PumpMessages.TAG_INFO_CONTROLLERCODE() + controllerSerial;
 					retorno += Resources2.PumpMessages.TAG_INFO_ADDRESSRPI() + addressRpi.ToString();
 					retorno += Resources2.PumpMessages.TAG_INFO_AUTOSTOP() + autoStop.ToString();
 					retorno += Resources2.PumpMessages.TAG_INFO_AUTORESUME() + autoResume.ToString();
@@ -633,7 +633,7 @@ namespace EzTechInterop
             }
 			#endregion
 
-			#region Find Kyyl with HexSerial
+			#region Find tag with HexSerial
 			// First pass. Every configured hose whose controller code has the same eight-character
 			// tail as the incoming code is rewritten in place. Hoses whose id or config lookup
 			// fails are skipped, not treated as errors.
@@ -661,7 +661,7 @@ namespace EzTechInterop
                         ref controllerCode, ref addressRpi, ref autoStop, ref autoResume, ref autoBlock, ref pumpId)))
                     {
 
-                        string SerialYLL = controllerCode.ToUpper().PadLeft(16, '0');
+                        string controllerSerial = controllerCode.ToUpper().PadLeft(16, '0');
                         // The incoming code is normalised the same way as the stored controller
                         // code, so case and leading zeros do not change the match. Callers must
                         // pass at least eight characters here, or after padding the tail holds
@@ -672,20 +672,20 @@ namespace EzTechInterop
                         // sides are first raised to upper case and left-padded with '0' to sixteen
                         // characters, so a short code such as "A1B2C3D4" becomes
                         // "00000000A1B2C3D4" and its tail "A1B2C3D4" is compared.
-                        if (codigoHex.Substring(8, 8).ToUpper().PadLeft(16, '0') == SerialYLL.Substring(8, 8).ToUpper().PadLeft(16, '0'))
+                        if (codigoHex.Substring(8, 8).ToUpper().PadLeft(16, '0') == controllerSerial.Substring(8, 8).ToUpper().PadLeft(16, '0'))
                         {
                             short idStatusOk = 1;
                             // The stored entry is rewritten with the last eight characters of the
                             // controller code and status 1. Number, serial, RPI address and the
                             // auto flags are passed back exactly as they were read.
-                            if (!CommandSucceeded(IxneVan.Eztech.EzTech.Api.SetTagConfig(hoseConfId, nHose, Resources2.PumpMessages.kyy_description11() + hoseConfId.ToString(), Resources2.PumpMessages.kyy_description22() + hoseConfId.ToString(), serialNumber, SerialYLL.Substring(8, 8),
+                            if (!CommandSucceeded(IxneVan.Eztech.EzTech.Api.SetTagConfig(hoseConfId, nHose, Resources2.PumpMessages.kyy_description11() + hoseConfId.ToString(), Resources2.PumpMessages.kyy_description22() + hoseConfId.ToString(), serialNumber, controllerSerial.Substring(8, 8),
                                 addressRpi, autoStop, autoResume, autoBlock, idStatusOk)))
                             {
-                                return Resources2.PumpMessages.BATALHA_ERROR_VALUE_KYIL() + SerialYLL + Resources2.PumpMessages.BATALHA_ERROR_CADASTRATED();
+                                return Resources2.PumpMessages.BATALHA_ERROR_VALUE_KYIL() + controllerSerial + Resources2.PumpMessages.BATALHA_ERROR_CADASTRATED();
                             }
                             // This success message is returned after the entry has been rewritten
                             // in place.
-                            return Resources2.PumpMessages.BATALHA_ERROR_VALUE_KYIL_PRESENT() + SerialYLL + Resources2.PumpMessages.BATALHA_ERROR_ALREADY_CADASTRATED();
+                            return Resources2.PumpMessages.BATALHA_ERROR_VALUE_KYIL_PRESENT() + controllerSerial + Resources2.PumpMessages.BATALHA_ERROR_ALREADY_CADASTRATED();
                         }
                     }
                 }
@@ -693,7 +693,7 @@ namespace EzTechInterop
             }
             #endregion
 
-			#region   'find the controllercode (SerialYFE) and insert if the select is sucessfull'
+			#region   'find the controller code and insert it if the select is successful'
 			// This second pass runs only when no configured hose matched the code in the first
 			// pass. A match in the first pass returns before this loop is reached.
 			for (int hose = 1; hose <= qtdHose; hose++)

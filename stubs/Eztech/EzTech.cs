@@ -110,24 +110,24 @@ namespace IxneVan.Eztech
         }
 
         /// <summary> Driver: log-on, configuração, transações e preset. </summary>
-        public static class i
+        public static class Driver
         {
             // Log-on no controlador
-            public static int A(int comando, short versao, string enderecoControlador, short porta, short flags, int timeout, int reservado1, IntPtr janela, int reservado2)
+            public static int Conecta(int comando, short versao, string enderecoControlador, short porta, short flags, int timeout, int reservado1, IntPtr janela, int reservado2)
             {
                 if (string.IsNullOrEmpty(enderecoControlador)) return SEM_ENDERECO;
                 return OK;
             }
 
             // Quantidade de hoses configurados
-            public static int C(ref int quantidade)
+            public static int QuantidadeHoses(ref int quantidade)
             {
                 quantidade = hoses.Count;
                 return OK;
             }
 
             // Id do hose pela posição, de 1 à quantidade
-            public static int b(int ordem, ref int hoseId)
+            public static int HosePorPosicao(int ordem, ref int hoseId)
             {
                 if (ordem < 1 || ordem > hoses.Count) return NAO_ENCONTRADO;
                 hoseId = hoses[ordem - 1].Id;
@@ -135,7 +135,7 @@ namespace IxneVan.Eztech
             }
 
             // Propriedades do hose
-            public static int A(int hoseId, ref int numero, ref int bomba, ref int grade, ref int codigo, ref double preco1, ref double preco2, ref double preco3, ref double preco4)
+            public static int PropriedadesHose(int hoseId, ref int numero, ref int bomba, ref int grade, ref int codigo, ref double preco1, ref double preco2, ref double preco3, ref double preco4)
             {
                 Hose hose = BuscaHose(hoseId);
                 if (hose == null) return NAO_ENCONTRADO;
@@ -151,7 +151,7 @@ namespace IxneVan.Eztech
             }
 
             // Propriedades da bomba; o 5º argumento é o lado
-            public static int A(int bomba, ref int estado, ref string nome, ref short numeroHoses, ref short lado, ref short r1, ref short r2, ref short r3,
+            public static int PropriedadesBomba(int bomba, ref int estado, ref string nome, ref short numeroHoses, ref short lado, ref short r1, ref short r2, ref short r3,
                 ref short r4, ref short r5, ref short r6, ref int r7, ref int r8, ref int r9, ref short r10, ref short r11, ref short r12, ref short r13)
             {
                 if (!lados.ContainsKey(bomba)) return NAO_ENCONTRADO;
@@ -164,14 +164,14 @@ namespace IxneVan.Eztech
             }
 
             // Quantidade de transações pendentes
-            public static int c(ref int quantidade)
+            public static int QuantidadeTransacoes(ref int quantidade)
             {
                 quantidade = pendentes.Count;
                 return OK;
             }
 
             // Id da primeira transação pendente
-            public static int C(int ordem, ref int transacaoId)
+            public static int TransacaoPorPosicao(int ordem, ref int transacaoId)
             {
                 if (pendentes.Count < ordem) return NAO_ENCONTRADO;
                 transacaoId = pendentes[ordem - 1].Id;
@@ -179,7 +179,7 @@ namespace IxneVan.Eztech
             }
 
             // Dados da transação; uma transação lida deixa de estar pendente
-            public static int A(int transacaoId, ref int hoseId, ref short estado, ref short bomba, ref double quantidade, ref short nivelPreco,
+            public static int DadosTransacao(int transacaoId, ref int hoseId, ref short estado, ref short bomba, ref double quantidade, ref short nivelPreco,
                 ref double valor, ref double preco, ref double r1, ref DateTime inicio, ref int r2, ref int r3, ref int r4, ref int r5,
                 ref DateTime fim, ref double conta, ref double r6, ref double r7, ref double desconto, ref double r8, ref double r9,
                 ref long r10, ref int frentista, ref int r11)
@@ -200,18 +200,18 @@ namespace IxneVan.Eztech
             }
 
             // Dados de um ticket: o controlador deste stand-in não guarda tickets
-            public static int A(int ticket, ref int codigoRetorno, ref string placa, ref string funcionario, ref string odometro, ref string operador)
+            public static int DadosTicket(int ticket, ref int codigoRetorno, ref string placa, ref string funcionario, ref string odometro, ref string operador)
             {
                 return NAO_ENCONTRADO;
             }
 
-            public static int A(int ticket, ref int codigoRetorno, ref string placa, ref string funcionario, ref short categoria)
+            public static int CategoriaTicket(int ticket, ref int codigoRetorno, ref string placa, ref string funcionario, ref short categoria)
             {
                 return NAO_ENCONTRADO;
             }
 
             // Autoriza o hose no lado informado
-            public static int A(int hoseId, short lado)
+            public static int AutorizaHose(int hoseId, short lado)
             {
                 Hose hose = BuscaHose(hoseId);
                 if (hose == null || lados[hose.Bomba] != lado) return NAO_ENCONTRADO;
@@ -220,7 +220,7 @@ namespace IxneVan.Eztech
             }
 
             // Seleciona o nível de preço do hose
-            public static int a(int hoseId, short nivel)
+            public static int SelecionaNivelPreco(int hoseId, short nivel)
             {
                 Hose hose = BuscaHose(hoseId);
                 if (hose == null || nivel < 1 || nivel > 4) return NAO_ENCONTRADO;
@@ -229,7 +229,7 @@ namespace IxneVan.Eztech
             }
 
             // Registro de preço: preço em uso e preset guardado
-            public static int A(int hoseId, ref short id, ref short bomba, ref double preco, ref double preset)
+            public static int RegistroPreco(int hoseId, ref short id, ref short bomba, ref double preco, ref double preset)
             {
                 Hose hose = BuscaHose(hoseId);
                 if (hose == null) return NAO_ENCONTRADO;
@@ -241,7 +241,7 @@ namespace IxneVan.Eztech
             }
 
             // Preset em dinheiro
-            public static int A(int hoseId, short tipo, short nivel, double valor, int reservado)
+            public static int Preset(int hoseId, short tipo, short nivel, double valor, int reservado)
             {
                 Hose hose = BuscaHose(hoseId);
                 if (hose == null || valor <= 0) return NAO_ENCONTRADO;
