@@ -36,7 +36,7 @@ namespace IxneVan
             InitializeComponent();
         }
 
-        private void Form2_Load(object sender, EventArgs e)
+        private void FrameCriarAbastecimento_Load(object sender, EventArgs e)
         {
             Process[] grep = Process.GetProcessesByName("BranolixFrentTec");
             if (grep.Count() > 0)
@@ -57,7 +57,7 @@ namespace IxneVan
             textBox6.Text = valorUnit;
             textBox3.Text = encerrante;
 
-            decimal encer = this.ConverteDecima(textBox3, 2);
+            decimal encer = this.ConverteDecimal(textBox3, 2);
             if (encer > 0)
             {
                 encer += 0.01m;
@@ -86,8 +86,8 @@ namespace IxneVan
                 return;
             }
 
-            String volume = this.ConverterParaFormatoCorreto(textBox8.Text, 2, 6);
-            String valorParcial = this.ConverterParaFormatoCorreto(textBox4.Text, 3, 6);
+            String valorTotal = this.ConverterParaFormatoCorreto(textBox8.Text, 2, 6);
+            String litros = this.ConverterParaFormatoCorreto(textBox4.Text, 3, 6);
             String valorUnit = this.ConverterParaFormatoCorreto(textBox6.Text, 3, 2);
             String Filial = DAO.SysConsts.FILIAL.PadLeft(2, '0');
             String POS = DAO.SysConsts.NR_CAIXA.PadLeft(4, '0');
@@ -99,10 +99,9 @@ namespace IxneVan
             String Nr_Fiscal = i.ToString().PadLeft(4, '0');
             String encerrant = this.ConverterParaFormatoCorreto(textBox3.Text, 2, 10);
             String Tanque = DAO.SysConsts.TANQUE_01.PadLeft(2, '0');
-            String ValorTanque = DAO.SysConsts.valorTanque.PadLeft(16, '0');
             String Nr_Transacao = i.ToString().PadLeft(4, '0');
             String Nr_Op_pista = DAO.SysConsts.NR_OP_PISTA.PadLeft(2, '0');
-            String str3 = Filial + POS + Bico + Dia + Hora + Minutos + Mes + Nr_Fiscal + encerrant + Tanque + volume + valorParcial + valorUnit + Nr_Transacao + Nr_Op_pista;
+            String str3 = Filial + POS + Bico + Dia + Hora + Minutos + Mes + Nr_Fiscal + encerrant + Tanque + valorTotal + litros + valorUnit + Nr_Transacao + Nr_Op_pista;
             str3 += CompanyTec.geraCheckSumVersao2(str3);
             str3 = SysConsts.TELIUM + Nr_Transacao + SysConsts.RFortTec + str3 + SysConsts.FINALIZA_RFORT_TEC;
             if (Form1.contador == 0)
@@ -227,17 +226,17 @@ namespace IxneVan
             return false;
         }
 
-        private void textBox2_KeyPress(object sender, KeyPressEventArgs e)
+        private void textBox6_KeyPress(object sender, KeyPressEventArgs e)
         {
             this.ValidInteger(e, textBox6);
         }
 
-        private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
+        private void textBox8_KeyPress(object sender, KeyPressEventArgs e)
         {
             this.ValidInteger(e, textBox8);
         }
 
-        private void textBox3_KeyPress(object sender, KeyPressEventArgs e)
+        private void textBox4_KeyPress(object sender, KeyPressEventArgs e)
         {
             this.ValidInteger(e, textBox4);
         }
@@ -260,11 +259,11 @@ namespace IxneVan
 
         private void textBox4_TextChanged(object sender, EventArgs e)
         {
-            decimal valor = ConverteDecima(textBox6, 3);
-            decimal valorUnit = ConverteDecima(textBox4, 3);
-            if(valor > 0 && valorUnit>0)
+            decimal valorUnit = ConverteDecimal(textBox6, 3);
+            decimal litros = ConverteDecimal(textBox4, 3);
+            if(valorUnit > 0 && litros>0)
             {
-                textBox8.Text = (valor * valorUnit).ToString("F");
+                textBox8.Text = (valorUnit * litros).ToString("F");
             }
             else
             {
@@ -272,13 +271,13 @@ namespace IxneVan
             }
         }
 
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void textBox6_TextChanged(object sender, EventArgs e)
         {
-            decimal valor = ConverteDecima(textBox6, 3);
-            decimal valorTotal = ConverteDecima(textBox4, 3);
-            if (valor > 0 && valorTotal > 0)
+            decimal valorUnit = ConverteDecimal(textBox6, 3);
+            decimal litros = ConverteDecimal(textBox4, 3);
+            if (valorUnit > 0 && litros > 0)
             {
-                textBox8.Text = (valor * valorTotal).ToString("F");
+                textBox8.Text = (valorUnit * litros).ToString("F");
             }
             else
             {
@@ -286,7 +285,7 @@ namespace IxneVan
             }
         }
 
-        private decimal ConverteDecima(TextBox txt, int i)
+        private decimal ConverteDecimal(TextBox txt, int i)
         {
             if (!string.IsNullOrWhiteSpace(txt.Text) && decimal.TryParse(txt.Text, out decimal lido))
             {
@@ -370,8 +369,8 @@ namespace IxneVan
             this.textBox6.Name = "textBox6";
             this.textBox6.Size = new Size(70, 20);
             this.textBox6.TabIndex = 4;
-            this.textBox6.TextChanged += new EventHandler(this.textBox2_TextChanged);
-            this.textBox6.KeyPress += new KeyPressEventHandler(this.textBox2_KeyPress);
+            this.textBox6.TextChanged += new EventHandler(this.textBox6_TextChanged);
+            this.textBox6.KeyPress += new KeyPressEventHandler(this.textBox6_KeyPress);
             // 
             // label4
             // 
@@ -389,7 +388,7 @@ namespace IxneVan
             this.textBox4.Size = new Size(70, 20);
             this.textBox4.TabIndex = 6;
             this.textBox4.TextChanged += new EventHandler(this.textBox4_TextChanged);
-            this.textBox4.KeyPress += new KeyPressEventHandler(this.textBox3_KeyPress);
+            this.textBox4.KeyPress += new KeyPressEventHandler(this.textBox4_KeyPress);
             // 
             // label5
             // 
@@ -457,7 +456,7 @@ namespace IxneVan
             this.MinimizeBox = false;
             this.Name = "FrameCriarAbastecimento";
             this.Text = "FrameCriarAbastecimento";
-            this.Load += new EventHandler(this.Form2_Load);
+            this.Load += new EventHandler(this.FrameCriarAbastecimento_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

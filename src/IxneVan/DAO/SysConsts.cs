@@ -17,7 +17,6 @@ namespace IxneVan.DAO
         public static string FILIAL = "1";
         public static string NR_CAIXA = "1";
         public static string TANQUE_01 = "1";
-        public static string valorTanque = "0";
         public static string NR_OP_PISTA = "1";
 
         // Marcadores do registro: TELIUM + transação + RFortTec + dados + FINALIZA_RFORT_TEC
