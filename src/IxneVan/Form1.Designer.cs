@@ -58,7 +58,7 @@ namespace IxneVan
             this.btAtualizarMedicoes.TabIndex = 0;
             this.btAtualizarMedicoes.Text = "";
             this.btAtualizarMedicoes.UseVisualStyleBackColor = false;
-            this.btAtualizarMedicoes.Click += new System.EventHandler(this.btAtualiza_Click);
+            this.btAtualizarMedicoes.Click += new System.EventHandler(this.btAtualizarMedicoes_Click);
             // 
             // dgPai
             // 
@@ -258,7 +258,7 @@ namespace IxneVan
             this.btEmergencialAutmacao.TabIndex = 12;
             this.btEmergencialAutmacao.Text = "";
             this.btEmergencialAutmacao.UseVisualStyleBackColor = true;
-            this.btEmergencialAutmacao.Click += new System.EventHandler(this.pesquisarAbastecimentosPendentesToolStripMenuItem_Click);
+            this.btEmergencialAutmacao.Click += new System.EventHandler(this.btEmergencialAutmacao_Click);
             // 
             // lbHorario
             // 

@@ -12,11 +12,11 @@ namespace IxneVan
 {
     public partial class Form1 : Form
     {
+        public static int contador = 0;
         /// <summary>
         /// Set once per process and checked in Form1_Load, so the connection to the automation is
         /// attempted only while it has not yet succeeded.
         /// </summary>
-        public static int contador = 0;
         public static bool check_Conexao_Automacao = false;
         public static string horaAutomacao = Constantes.Horario;
 
@@ -26,7 +26,7 @@ namespace IxneVan
             InitializeComponent();
         }
 
-        private void btAtualiza_Click(object sender, EventArgs e)
+        private void btAtualizarMedicoes_Click(object sender, EventArgs e)
         {
             ModificaStatus(true);
             Controller.SendCards();
@@ -61,9 +61,9 @@ namespace IxneVan
             }
             else
             {
-                // The returned flag is not used; the refresh below runs whether or not the reading
-                // succeeded.
-                bool status = CompanyTec.ObtemSituacaoPista(out CompanyTec.statusPista);
+                // The returned flag is not checked; the refresh below runs whether or not the
+                // reading succeeded.
+                CompanyTec.ObtemSituacaoPista(out CompanyTec.statusPista);
                 Controller.RefreshNozzleStatus();
                 dgPai.Refresh();
             }
@@ -74,7 +74,7 @@ namespace IxneVan
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            string path = System.AppDomain.CurrentDomain.BaseDirectory.ToString();
+            string path = System.AppDomain.CurrentDomain.BaseDirectory;
             // The base directory is upper-cased before the check, so both Constantes values must
             // be upper case to ever match.
             if (!path.ToUpper().Contains(Constantes.PathSistema) && !path.ToUpper().Contains(Constantes.pathSistema2))
@@ -171,7 +171,7 @@ namespace IxneVan
 
             // Periodic polling is only armed for the CompanyTec controller with a real address;
             // 10000 ms gives one refresh every 10 seconds.
-            if ((check_Conexao_Automacao && CompanyTec.IpCBC != null && CompanyTec.IpCBC != Constantes.Vazio))
+            if (check_Conexao_Automacao && CompanyTec.IpCBC != null && CompanyTec.IpCBC != Constantes.Vazio)
             {
                     tmVerificaMedicao.Start();
                     tmVerificaMedicao.Interval = 10000;
@@ -355,7 +355,7 @@ namespace IxneVan
 
         }
 
-        private void pesquisarAbastecimentosPendentesToolStripMenuItem_Click(object sender, EventArgs e)
+        private void btEmergencialAutmacao_Click(object sender, EventArgs e)
         {
             ModificaStatus(true);
 
