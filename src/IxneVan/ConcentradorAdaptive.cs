@@ -31,10 +31,10 @@ namespace IxneVan
 
         private void button1_Click(object sender, EventArgs e)
         {
-            this.Desbloquer();
+            this.Desbloquear();
         }
 
-        private void Desbloquer()
+        private void Desbloquear()
         {
             bool conectado = DAO.ConexaoBranolixSql.Ativa_Testar_Conexao();
 

@@ -102,7 +102,7 @@ namespace IxneVan
         private static void carregarTabelaProdutos(DataGridView dataGridViewProdutos)
         {
             dataGridViewProdutos.DataSource = produtos;
-            // Column 0 of Produto is hidden. Only the price level, column 2, is left editable in
+            // Column 0 of Produto is hidden. Only the price, column 2, is left editable in
             // this grid.
             dataGridViewProdutos.Columns[0].Visible = false;
             
@@ -174,7 +174,7 @@ namespace IxneVan
                             if (!atual[2].Trim().Equals(Dados.getGlobalization().VAZIO))
                             {
                                 // porta keeps the type keyword joined to the value. With fields
-                                // "SERIAL" and "COM3" it holds "SERIALCOM3", so readers of porta
+                                // "COM" and "3" it holds "COM3", so readers of porta
                                 // must expect that prefix.
                                 porta = atual[1] + atual[2];
                             }
@@ -217,7 +217,7 @@ namespace IxneVan
                                         // default used above.
                                         if (!short.TryParse(atual[3], out Porta))
                                             Porta = 2001;
-                                        PumpService.devicePort = (short)Porta;
+                                        PumpService.devicePort = Porta;
                                     }
                                 }
                             }
@@ -1140,7 +1140,7 @@ namespace IxneVan
                         // This call sits inside the nozzle loop, so the database update repeats
                         // once per nozzle for the same product.
                         gravarPreco(produto);
-                        if ((Convert.ToInt32(produto.codigo_produto)) > 0)
+                        if (Convert.ToInt32(produto.codigo_produto) > 0)
                         if (produto.codigo_produto.Equals(bico.codigo_produto) && produto.nivel_preco.Equals(bico.nivel_preco))
                         {
                             if (PumpService.deviceAddress != null)
@@ -1159,7 +1159,7 @@ namespace IxneVan
                                         bico.status = item.Status.ToString();
                                         // The line appended after this call says whether the
                                         // change was accepted or not.
-                                        bool response = CompanyTec.AlteraPrecoBico(bico.hex, produto.preco, 0, (10000));
+                                        bool response = CompanyTec.AlteraPrecoBico(bico.hex, produto.preco, 0, 10000);
                                         erro.Append(bico.bico + Dados.getGlobalization().TEXT_ESPACO + bico.produto + Dados.getGlobalization().TEXT_ESPACO +  produto.preco.ToString() + Dados.getGlobalization().TEXT_FORMATO_NIVEL_PRECO + bico.nivel_preco + (response ? Dados.getGlobalization().TEXT_CONCLUSAO_PRECO : Dados.getGlobalization().TEXT_ERRO_PRECO));
                                     }
                                 }

@@ -10,7 +10,7 @@ using Xunit;
 namespace IxneVan.Tests
 {
     /// <summary>
-    /// Fecha, a partir de um timer do WinForms, as caixas de mensagem e os diálogos que um job abre,
+    /// Fecha, a partir de um timer do WinForms, as caixas de mensagem e os diálogos que uma tela abre,
     /// e guarda os textos das mensagens. Só age no form do topo, depois da sua carga. aoAbrir recebe
     /// cada diálogo que não é caixa de mensagem, fora do Tick (o Mono não dispara de novo um Tick que
     /// ainda corre, e aoAbrir pode abrir outros diálogos); o diálogo é fechado depois, se ainda aberto.

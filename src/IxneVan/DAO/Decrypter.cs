@@ -24,7 +24,7 @@ namespace IxneVan.Dao
                 ArquivoIniAppDataPodeAlterar = Resources2.PumpMessages.gs();
                 if (!File.Exists(ArquivoIniAppDataPodeAlterar))
                 {
-                    ArquivoIniAppDataPodeAlterar = AppDomain.CurrentDomain.BaseDirectory.ToString() + Resources2.PumpMessages.gT();
+                    ArquivoIniAppDataPodeAlterar = AppDomain.CurrentDomain.BaseDirectory + Resources2.PumpMessages.gT();
                     if (!File.Exists(ArquivoIniAppDataPodeAlterar))
                     {
                     
@@ -46,18 +46,18 @@ namespace IxneVan.Dao
             string _Server = null;
             string _Port = null;
             string _DatabaseName = null;
-            string _ClientEncoding = null;
+            string _Host = null;
 
             foreach (var e in splitJson)
             {
                 string s = e.Replace(Resources2.PumpMessages.gU(), Resources2.PumpMessages.a());
                 string[] partsJson = s.Split(':');
-                if (partsJson[0].Equals(Resources2.PumpMessages.gu())) _Server = partsJson[1].ToString();
-                if (partsJson[0].Equals(Resources2.PumpMessages.gV())) _User = partsJson[1].ToString();
-                if (partsJson[0].Equals(Resources2.PumpMessages.gv())) _Pass = partsJson[1].ToString();
-                if (partsJson[0].Equals(Resources2.PumpMessages.gW())) _Port = partsJson[1].ToString();
-                if (partsJson[0].Equals(Resources2.PumpMessages.gw())) _DatabaseName = partsJson[1].ToString();
-                if (partsJson[0].Equals(Resources2.PumpMessages.gu())) _ClientEncoding = partsJson[1].ToString();
+                if (partsJson[0].Equals(Resources2.PumpMessages.gu())) _Server = partsJson[1];
+                if (partsJson[0].Equals(Resources2.PumpMessages.gV())) _User = partsJson[1];
+                if (partsJson[0].Equals(Resources2.PumpMessages.gv())) _Pass = partsJson[1];
+                if (partsJson[0].Equals(Resources2.PumpMessages.gW())) _Port = partsJson[1];
+                if (partsJson[0].Equals(Resources2.PumpMessages.gw())) _DatabaseName = partsJson[1];
+                if (partsJson[0].Equals(Resources2.PumpMessages.gu())) _Host = partsJson[1];
             }
 
             Sessao.Endereco_Servidor = _Server;
@@ -65,7 +65,7 @@ namespace IxneVan.Dao
             Sessao.Password = _Pass;
             Sessao.dbPort = _Port;
             Sessao.dbName = _DatabaseName;
-            Sessao.dbHost = _ClientEncoding;
+            Sessao.dbHost = _Host;
         }
 
         public static string DecodeAndDecrypt(string encrypted)
@@ -80,7 +80,7 @@ namespace IxneVan.Dao
             }
         }
 
-        private static string EncyptandEncode(string valorOriginal)
+        private static string EncryptAndEncode(string valorOriginal)
         {
             using (var aesAlgorithm = new AesCryptoServiceProvider())
             {
