@@ -275,14 +275,14 @@ namespace EzTechInterop
         /// <param name="quantity">Litros abastecidos</param>
         /// <param name="amount">Valor</param>
         /// <param name="price">Preço</param>
-        /// <param name="disccount">Desconto</param>
+        /// <param name="discount">Desconto</param>
         /// <param name="mop">Meio de pagamento</param>
         /// <param name="startDateTime">Data de inicio</param>
         /// <param name="endDateTime">Data de fim</param>
         /// <param name="salesmanId">Id do Salesman</param>
         /// <param name="deviceClass">DeviceClass</param>
         /// <returns>Retorna os dados da transação</returns>
-        private static string FormatTransaction(int transID, Int16 pumpID, int hose, double quantity, double amount, double price, double disccount,
+        private static string FormatTransaction(int transID, Int16 pumpID, int hose, double quantity, double amount, double price, double discount,
             double accountID, string mop, string deviceClass, DateTime startDateTime, DateTime endDateTime, int salesmanId, string hex)
         {
             string retorno = Resources2.PumpMessages.BATALHA_TRANSACITONID() + transID.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
@@ -291,7 +291,7 @@ namespace EzTechInterop
             retorno += Resources2.PumpMessages.BATALHA_QUANTITY() + quantity.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
             retorno += Resources2.PumpMessages.BATALHA_AMOUNT() + amount.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
             retorno += Resources2.PumpMessages.BATALHA_PRICE() + price.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
-            retorno += Resources2.PumpMessages.BATALHA_DISCOUNT() + disccount.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
+            retorno += Resources2.PumpMessages.BATALHA_DISCOUNT() + discount.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
             retorno += Resources2.PumpMessages.BATALHA_ACCOUNT_ID() + accountID.ToString() + Resources2.PumpMessages.BATALHA_LINE_END();
             retorno += Resources2.PumpMessages.BATALHA_MEANS_OF_PAYMENT() + mop + Resources2.PumpMessages.BATALHA_LINE_END();
             retorno += Resources2.PumpMessages.BATALHA_DEVICE_CLASS() + deviceClass + Resources2.PumpMessages.BATALHA_LINE_END();

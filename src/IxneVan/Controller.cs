@@ -367,13 +367,13 @@ namespace IxneVan
                         // other state the previous preco and preco2 stay on screen.
                         if (bicos[i].status.Equals(Dados.getGlobalization().STATUS_LIVRE) || bicos[i].status.Equals(Dados.getGlobalization().STATUS_AUTORIZADO))
                         { 
-                            decimal L, H;
-                            // L and H are taken as the two price levels returned for this hex and
-                            // stored in preco and preco2 in that order.
-                            CompanyTec.ObtemPrecoBico(bicos[i].hex, out L, out H);
+                            decimal preco, preco2;
+                            // The two price levels returned for this hex are stored in preco and
+                            // preco2 in that order.
+                            CompanyTec.ObtemPrecoBico(bicos[i].hex, out preco, out preco2);
 
-                            bicos[i].preco = L;
-                            bicos[i].preco2 = H;
+                            bicos[i].preco = preco;
+                            bicos[i].preco2 = preco2;
                         }
                     }
                 }

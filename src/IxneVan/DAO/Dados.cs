@@ -267,8 +267,8 @@ namespace IxneVan.DAO
                 DAO.ConexaoBranolixSql.CriarConexao();
                 DAO.ConexaoBranolixSql.Ativa_Testar_Conexao();
 
-                using (var comand = new NpgsqlCommand(sql, DAO.ConexaoBranolixSql.Conexao))
-                using (NpgsqlDataReader dr = comand.ExecuteReader())
+                using (var command = new NpgsqlCommand(sql, DAO.ConexaoBranolixSql.Conexao))
+                using (NpgsqlDataReader dr = command.ExecuteReader())
                 {
 
                     if (dr.HasRows)
@@ -307,8 +307,8 @@ namespace IxneVan.DAO
                 DAO.ConexaoBranolixSql.CriarConexao();
                 DAO.ConexaoBranolixSql.Ativa_Testar_Conexao();
 
-                using (var comand = new NpgsqlCommand(sql, DAO.ConexaoBranolixSql.Conexao))
-                using (NpgsqlDataReader dr = comand.ExecuteReader())
+                using (var command = new NpgsqlCommand(sql, DAO.ConexaoBranolixSql.Conexao))
+                using (NpgsqlDataReader dr = command.ExecuteReader())
                 {
 
                     if (dr.HasRows)
