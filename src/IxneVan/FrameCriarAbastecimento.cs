@@ -257,25 +257,11 @@ namespace IxneVan
             }
         }
 
-        private void textBox4_TextChanged(object sender, EventArgs e)
+        private void valorUnitOuLitros_TextChanged(object sender, EventArgs e)
         {
             decimal valorUnit = ConverteDecimal(textBox6, 3);
             decimal litros = ConverteDecimal(textBox4, 3);
             if(valorUnit > 0 && litros>0)
-            {
-                textBox8.Text = (valorUnit * litros).ToString("F");
-            }
-            else
-            {
-                textBox8.Text = "";
-            }
-        }
-
-        private void textBox6_TextChanged(object sender, EventArgs e)
-        {
-            decimal valorUnit = ConverteDecimal(textBox6, 3);
-            decimal litros = ConverteDecimal(textBox4, 3);
-            if (valorUnit > 0 && litros > 0)
             {
                 textBox8.Text = (valorUnit * litros).ToString("F");
             }
@@ -369,7 +355,7 @@ namespace IxneVan
             this.textBox6.Name = "textBox6";
             this.textBox6.Size = new Size(70, 20);
             this.textBox6.TabIndex = 4;
-            this.textBox6.TextChanged += new EventHandler(this.textBox6_TextChanged);
+            this.textBox6.TextChanged += new EventHandler(this.valorUnitOuLitros_TextChanged);
             this.textBox6.KeyPress += new KeyPressEventHandler(this.textBox6_KeyPress);
             // 
             // label4
@@ -387,7 +373,7 @@ namespace IxneVan
             this.textBox4.Name = "textBox4";
             this.textBox4.Size = new Size(70, 20);
             this.textBox4.TabIndex = 6;
-            this.textBox4.TextChanged += new EventHandler(this.textBox4_TextChanged);
+            this.textBox4.TextChanged += new EventHandler(this.valorUnitOuLitros_TextChanged);
             this.textBox4.KeyPress += new KeyPressEventHandler(this.textBox4_KeyPress);
             // 
             // label5
